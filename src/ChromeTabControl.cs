@@ -9,7 +9,6 @@ namespace Rensato.Caldavio.Ui.Controls
     using System.Threading;
     using System.Windows.Forms;
     using Designer;
-    using Resources;
 
     [Designer(typeof(ITabControlDesigner))]
     public class ChromeTabControl : UserControl, IStylistable, ITabControl

@@ -5,7 +5,7 @@ using System.Drawing.Drawing2D;
 
 namespace Rensato.Caldavio.Ui.Controls
 {
-    public class DrawingHelper
+    public static class DrawingHelper
     {
         /// <summary>
         /// GetEntryAssembly is null when the process has no managed entry assembly, as in a
@@ -95,7 +95,7 @@ namespace Rensato.Caldavio.Ui.Controls
             }
         }
 
-        public static Size MeasureString(string text, Font font)
+        public static Size MeasureString(this string text, Font font)
         {
             // Null and empty text both measure as 0 x 0.
             if (!string.IsNullOrEmpty(text))

@@ -575,7 +575,7 @@ namespace Rensato.Caldavio.Ui.Controls
                         // The search starts at the end of the day, so any item start is earlier
                         // than it.
                         DateTime tmpStartTime = TodayEnd;
-                        foreach (var item in timeItemList)
+                        foreach (TimeItem item in timeItemList)
                         {
                             // Only the time of day is compared, so the date of the item is
                             // ignored.
@@ -646,7 +646,7 @@ namespace Rensato.Caldavio.Ui.Controls
                     {
                         // The search starts at midnight, so any item end is later than it.
                         DateTime tmpEndTime = TodayStart;
-                        foreach (var item in timeItemList)
+                        foreach (TimeItem item in timeItemList)
                         {
                             if (item.EndTime.TimeOfDay.CompareTo(tmpEndTime.TimeOfDay) > 0)
                             {
@@ -722,7 +722,7 @@ namespace Rensato.Caldavio.Ui.Controls
                 // An empty list always gives false.
                 if (this.timeItemList.Count > 0)
                 {
-                    foreach (var item in this.timeItemList)
+                    foreach (TimeItem item in this.timeItemList)
                     {
                         // 항목이 백업 시작시간(기간 시작) 이후면
                         if (item.StartTime.TimeOfDay.CompareTo(this.backupStartTime.TimeOfDay) >= 0)

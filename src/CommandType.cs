@@ -1,0 +1,12 @@
+namespace Rensato.Caldavio.Ui.Controls
+{
+    public enum CommandType
+    {
+        Play,
+        Pause,
+        Rewind,
+        FastForward,
+        BackToFive,
+        BackToTen
+    }
+}

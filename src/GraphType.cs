@@ -1,0 +1,9 @@
+namespace Rensato.Caldavio.Ui.Controls
+{
+    public enum GraphType
+    {
+        Bar,
+        Line,
+        Pie
+    }
+}

@@ -1,0 +1,7 @@
+namespace Rensato.Caldavio.Ui.Controls
+{
+    public interface IGraph
+    {
+        void Invalidate();
+    }
+}

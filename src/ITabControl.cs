@@ -1,0 +1,20 @@
+using System.Windows.Forms;
+
+namespace Rensato.Caldavio.Ui.Controls
+{
+    /// <summary>
+    /// A tab host driven by TabControlMessageFilter's shortcuts and edited by ITabControlDesigner.
+    /// </summary>
+    public interface ITabControl
+    {
+        TabControl TabControl { get; }
+
+        void SelectNextMenu(bool isFoward);
+
+        void SelectPreviousTab();
+
+        void CloseCurrentTab();
+
+        void PerformClickAddButton();
+    }
+}

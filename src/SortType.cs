@@ -1,0 +1,9 @@
+namespace Rensato.Caldavio.Ui.Controls
+{
+    public enum SortType
+    {
+        Ip,
+        Model,
+        Status
+    }
+}

@@ -1,0 +1,10 @@
+namespace Rensato.Caldavio.Ui.Controls
+{
+    public enum ViewMode
+    {
+        Wizard = 0,
+        Registration,
+        Setup,
+        View
+    }
+}
