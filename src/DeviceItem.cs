@@ -490,6 +490,14 @@ namespace Rensato.Caldavio.Ui.Controls
             OnClick(e);
         }
 
+        /// <summary>
+        /// A name edited in place on the label becomes the tile's DeviceName.
+        /// </summary>
+        private void OnDeviceNameApplyTextChange(object sender, EventArgs e)
+        {
+            deviceName = lblDeviceName.Text;
+        }
+
         protected override void Dispose(bool disposing)
         {
             if (disposing && components != null)
@@ -580,6 +588,7 @@ namespace Rensato.Caldavio.Ui.Controls
             this.lblDeviceName.TabIndex = 0;
             this.lblDeviceName.TabStop = false;
             this.lblDeviceName.Click += new EventHandler(this.OnItemClick);
+            this.lblDeviceName.ApplyTextChange += new EventHandler(this.OnDeviceNameApplyTextChange);
             // 
             // DeviceItem
             // 

@@ -282,6 +282,11 @@ namespace Rensato.Caldavio.Ui.Controls {
             if (this.VerticalScroll.Minimum > verticalScrollBar.Value || verticalScrollBar.Value > this.VerticalScroll.Maximum) { return; }
             this.VerticalScroll.Value = verticalScrollBar.Value;
         }
+
+        private void OnHorizontalScrollBarScroll(object sender, ScrollEventArgs e) {
+            if (this.HorizontalScroll.Minimum > horizontalScrollBar.Value || horizontalScrollBar.Value > this.HorizontalScroll.Maximum) { return; }
+            this.HorizontalScroll.Value = horizontalScrollBar.Value;
+        }
    
         protected override void Dispose(bool disposing) {
             if (disposing && (components != null)) { components.Dispose(); }
@@ -307,6 +312,7 @@ namespace Rensato.Caldavio.Ui.Controls {
             this.horizontalScrollBar.Orientation = System.Windows.Forms.ScrollOrientation.HorizontalScroll;
             this.horizontalScrollBar.Size = new System.Drawing.Size(140, 10);
             this.horizontalScrollBar.TabIndex = 4;
+            this.horizontalScrollBar.Scroll += new System.Windows.Forms.ScrollEventHandler(this.OnHorizontalScrollBarScroll);
             // 
             // verticalScrollBar
             // 

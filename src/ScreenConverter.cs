@@ -123,7 +123,7 @@ namespace Rensato.Caldavio.Ui.Controls
         {
             if(parentForm != null)
             {
-                // Redraw is turned off here, and nothing in this class turns it back on.
+                // Redraw is turned off while the control moves and turned back on at the end.
                 SuspendDrawing(parentControl);
 
                 parentForm.SuspendLayout();
@@ -167,6 +167,7 @@ namespace Rensato.Caldavio.Ui.Controls
 
                 parentControl.ResumeLayout();
                 parentForm.ResumeLayout();
+                ResumeDrawing(parentControl);
             }
         }
 

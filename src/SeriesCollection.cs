@@ -23,6 +23,7 @@ namespace Rensato.Caldavio.Ui.Controls {
 
 		public int Add(Series series) {
 			var result = List.Add(series);
+			series.RequestRefresh += OnSeriesRequestRefresh;
 			UpdateGraph();
 			return result;
 		}
@@ -31,12 +32,14 @@ namespace Rensato.Caldavio.Ui.Controls {
 			var index = List.IndexOf(series);
 			if(-1 != index) {
 				List.Remove(series);
+				series.RequestRefresh -= OnSeriesRequestRefresh;
 				UpdateGraph();
 			}
 		}
 
 		public void Insert(int index, Series series) {
 			List.Insert(index, series);
+			series.RequestRefresh += OnSeriesRequestRefresh;
 			UpdateGraph();
 		}
 
@@ -50,6 +53,13 @@ namespace Rensato.Caldavio.Ui.Controls {
 		/// </summary>
 		protected override void OnClear() {
 			base.OnClear();
+			UpdateGraph();
+		}
+
+		/// <summary>
+		/// A series asks for a repaint when its colour or values change.
+		/// </summary>
+		void OnSeriesRequestRefresh(object sender, EventArgs e) {
 			UpdateGraph();
 		}
 

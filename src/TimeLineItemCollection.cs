@@ -71,17 +71,15 @@ namespace Rensato.Caldavio.Ui.Controls
 
             if (index != -1)
             {
-                // List still holds the removed row here, so List[0] can be that same row and is
-                // selected before removal. Removing the only row leaves the list's SelectedItem
-                // pointing at a disposed control.
+                List.Remove(item);
+                container.Body.Controls.Remove(item);
+
+                // After a removal the first remaining row is selected.
                 if (List.Count > 0)
                 {
                     (List[0] as TimeLineItem).IsSelected = true;
                     container.SelectedItem = (List[0] as TimeLineItem);
                 }
-
-                List.Remove(item);
-                container.Body.Controls.Remove(item);
 
                 // Handlers are detached before Dispose so the disposed row keeps no references
                 // into the container.

@@ -1,0 +1,144 @@
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+
+namespace Rensato.Caldavio.Ui.Controls.Tests
+{
+    public class TabTests
+    {
+        private static List<ClosableButton> TabButtons(Control tabControl)
+        {
+            var buttons = new List<ClosableButton>();
+            foreach (Control control in tabControl.Controls)
+                buttons.AddRange(control.Controls.OfType<ClosableButton>());
+            foreach (Control control in tabControl.Controls)
+                foreach (Control inner in control.Controls)
+                    buttons.AddRange(inner.Controls.OfType<ClosableButton>());
+            return buttons.OrderBy(b => b.Left).ToList();
+        }
+
+        private static void ClickCross(ClosableButton button)
+        {
+            Ui.Raise(button, "OnMouseClick", Ui.Left(button.Width - 9, button.Height / 2));
+        }
+
+        [Fact]
+        public void ChromeTabControlAddsSelectsClosesAndAddsThroughItsButtons()
+        {
+            var tabs = new ChromeTabControl { Dock = DockStyle.Fill };
+            int addClicks = 0;
+            TabPage removed = null;
+            tabs.AddButtonClick += (s, e) => addClicks++;
+            tabs.BeforeTabPageRemoved += (s, e) => removed = (TabPage)e.Control;
+            using (Ui.Show(tabs))
+            {
+                tabs.AddTab("One", new Label());
+                tabs.AddTab("Two", new Label());
+                tabs.AddTab("Three", new Label());
+                Application.DoEvents();
+                Assert.Equal(3, tabs.TabPages.Count);
+                Assert.Equal("Three", tabs.SelectedTab.Text);
+                Assert.True(TabButtons(tabs)[2].IsSelected);
+
+                Ui.Raise(TabButtons(tabs)[0], "OnMouseClick", Ui.Left(10, 10));
+                Assert.Equal("One", tabs.SelectedTab.Text);
+
+                ClickCross(TabButtons(tabs)[1]);
+                Assert.Equal("Two", removed.Text);
+                Assert.Equal(new[] { "One", "Three" }, tabs.TabPages.Cast<TabPage>().Select(p => p.Text));
+                Assert.Equal(2, TabButtons(tabs).Count);
+
+                tabs.Controls[1].Controls.OfType<MetroButton>().Single().PerformClick();
+                tabs.PerformClickAddButton();
+                tabs.ShowAddButton = false;
+                tabs.PerformClickAddButton();
+                Assert.Equal(2, addClicks);
+
+                // A click focuses the add button. Under Mono, disposing it then hands focus to a tab
+                // button, and Mono's TabControl fails to re-enter while its pages are cleared.
+                tabs.TabControl.Focus();
+            }
+        }
+
+        [Fact]
+        public void TabShortcutsMoveBetweenAndCloseTabs()
+        {
+            var tabs = new ChromeTabControl { Dock = DockStyle.Fill };
+            ITabControl shortcuts = tabs;
+            using (Ui.Show(tabs))
+            {
+                tabs.AddTab("One");
+                tabs.AddTab("Two");
+                tabs.AddTab("Three");
+                Application.DoEvents();
+                shortcuts.SelectNextMenu(false);
+                Application.DoEvents();
+                Assert.Equal("Two", tabs.SelectedTab.Text);
+                shortcuts.SelectNextMenu(false);
+                Application.DoEvents();
+                shortcuts.SelectNextMenu(false);
+                Application.DoEvents();
+                Assert.Equal("One", tabs.SelectedTab.Text);
+                shortcuts.SelectPreviousTab();
+                Application.DoEvents();
+                Assert.Equal("Two", tabs.SelectedTab.Text);
+                shortcuts.CloseCurrentTab();
+                Application.DoEvents();
+                Assert.Equal(new[] { "One", "Three" }, tabs.TabPages.Cast<TabPage>().Select(p => p.Text));
+            }
+        }
+
+        [Fact]
+        public void EnhancedTabControlClosesOnlyClosableTabs()
+        {
+            var tabs = new EnhancedTabControl { Dock = DockStyle.Fill };
+            using (Ui.Show(tabs))
+            {
+                tabs.AddTab("Home", false);
+                tabs.AddTab("Cameras", true);
+                Application.DoEvents();
+                tabs.SelectNextMenu(false);
+                Application.DoEvents();
+                Assert.Equal("Home", tabs.SelectedTab.Text);
+                tabs.CloseCurrentTab();
+                Assert.Equal(2, tabs.TabPages.Count);
+
+                ClickCross(TabButtons(tabs)[1]);
+                Assert.Equal(new[] { "Home" }, tabs.TabPages.Cast<TabPage>().Select(p => p.Text));
+                Assert.Single(TabButtons(tabs));
+            }
+        }
+
+        [Fact]
+        public void DraggedTabTearsOffIntoAFormAndDocksBack()
+        {
+            var tabs = new ChromeTabControl { Dock = DockStyle.Fill };
+            var content = new Label { Text = "live view" };
+            using (var form = Ui.Show(tabs))
+            {
+                tabs.AddTab("One", new Label());
+                tabs.AddTab("Two", content);
+                Application.DoEvents();
+                var button = TabButtons(tabs)[1];
+                button.DoMouseDown(new Point(20, 10));
+                Ui.Raise(button, "OnMouseMove", Ui.Left(22, 10));
+                Cursor.Position = form.PointToScreen(new Point(300, 300));
+                Ui.Raise(button, "OnMouseLeave", System.EventArgs.Empty);
+
+                var floating = (MetroForm)tabs.FlyOutForms.Single();
+                Assert.Equal("Two", floating.Text);
+                Assert.Same(floating.Body, content.Parent);
+                Assert.Single(tabs.TabPages);
+
+                floating.FormStyle = FormStyle.Dockable;
+                floating.BackToMain();
+                Application.DoEvents();
+                Assert.Empty(tabs.FlyOutForms);
+                Assert.Equal(new[] { "One", "Two" }, tabs.TabPages.Cast<TabPage>().Select(p => p.Text));
+                Assert.Same(tabs.TabPages[1], content.Parent);
+            }
+        }
+    }
+}
