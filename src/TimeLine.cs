@@ -1442,16 +1442,17 @@ namespace Rensato.Caldavio.Ui.Controls
                                 // 백업 총 대상 시간이 0초 초과인 경우 백업 시작 시각, 백업 완료 시각이 바뀌고
                                 if (duration.TotalSeconds > 0)
                                 {
-                                    // Each setter may clamp to the items or cancel the range, so
-                                    // the stored values can differ from the temporary ones.
-                                    this.BackupStartTime = this.temporaryBackupStartTime;
-                                    this.BackupEndTime = this.temporaryBackupEndTime;
+                                    // Both ends are stored before the range is checked below. A
+                                    // setter would check one new end against the old other end
+                                    // and cancel a range that does hold recordings.
+                                    this.backupStartTime = this.temporaryBackupStartTime;
+                                    this.backupEndTime = this.temporaryBackupEndTime;
                                 }
                                 // 그렇지 않으면
                                 else
                                 {
-                                    this.BackupStartTime = this.temporaryBackupEndTime;
-                                    this.BackupEndTime = this.temporaryBackupStartTime;
+                                    this.backupStartTime = this.temporaryBackupEndTime;
+                                    this.backupEndTime = this.temporaryBackupStartTime;
                                 }
 
                                 // 백업 구간에 항목이 없는 경우

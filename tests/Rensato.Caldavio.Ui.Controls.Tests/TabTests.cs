@@ -55,10 +55,6 @@ namespace Rensato.Caldavio.Ui.Controls.Tests
                 tabs.ShowAddButton = false;
                 tabs.PerformClickAddButton();
                 Assert.Equal(2, addClicks);
-
-                // A click focuses the add button. Under Mono, disposing it then hands focus to a tab
-                // button, and Mono's TabControl fails to re-enter while its pages are cleared.
-                tabs.TabControl.Focus();
             }
         }
 

@@ -12,7 +12,7 @@ namespace Rensato.Caldavio.Ui.Controls.Tests
     {
         public static Form Show(Control control, int width = 600, int height = 400)
         {
-            var form = new Form { StartPosition = FormStartPosition.Manual, Location = new Point(0, 0), ClientSize = new Size(width, height) };
+            var form = new Host { StartPosition = FormStartPosition.Manual, Location = new Point(0, 0), ClientSize = new Size(width, height) };
             form.Controls.Add(control);
             form.Show();
             Application.DoEvents();
@@ -30,6 +30,22 @@ namespace Rensato.Caldavio.Ui.Controls.Tests
                             && m.GetParameters().Select((p, i) => p.ParameterType.IsInstanceOfType(args[i])).All(ok => ok));
             method.Invoke(target, args);
             Application.DoEvents();
+        }
+
+        /// <summary>
+        /// Under Mono a TabControl re-entered while its pages are cleared reads a stale index and
+        /// throws. Disposing a tab control's strip buttons can hand focus to it, so the host puts
+        /// focus there before it disposes its controls.
+        /// </summary>
+        private class Host : Form
+        {
+            protected override void Dispose(bool disposing)
+            {
+                var tabControl = Controls.Find("tabControlBase", true).FirstOrDefault();
+                if (disposing && tabControl != null)
+                    tabControl.Focus();
+                base.Dispose(disposing);
+            }
         }
 
         public static MouseEventArgs Left(int x, int y, int clicks = 1)

@@ -1,0 +1,107 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+
+namespace Rensato.Caldavio.Ui.Controls.Tests
+{
+    public class TimeLineListTests
+    {
+        private static T Part<T>(Control owner, string name) where T : Control
+        {
+            return (T)owner.Controls.Find(name, true)[0];
+        }
+
+        [Fact]
+        public void RowsAreSelectedByClickKeysAndRulerMovesEveryRow()
+        {
+            var list = new TimeLineList { Size = new Size(500, 150) };
+            using (Ui.Show(list))
+            {
+                var first = list.CreateItem("Gate");
+                var second = list.CreateItem("Lobby");
+                list.ItemCollection.Add(first);
+                list.ItemCollection.Add(second);
+                object selected = null, doubleClicked = null;
+                var byUser = new List<object>();
+                list.SelectedItemChanged += (s, e) => selected = s;
+                list.ItemDoubleClicked += (s, e) => doubleClicked = s;
+                list.CurrentTimeChangedByUser += (s, e) => byUser.Add(s);
+                Assert.Same(first, list.SelectedItem);
+                Assert.True(first.IsSelected);
+
+                Ui.Raise(second, "OnClick", EventArgs.Empty);
+                Assert.Same(second, selected);
+                Assert.False(first.IsSelected);
+                Ui.Raise(first, "OnDoubleClick", EventArgs.Empty);
+                Assert.Same(first, doubleClicked);
+
+                list.Focus();
+                Application.DoEvents();
+                var up = Message.Create(list.Handle, WinApi.WM_KEYDOWN, (IntPtr)Keys.Up, IntPtr.Zero);
+                new KeyboardMessageFilter(list).PreFilterMessage(ref up);
+                Assert.Same(first, list.SelectedItem);
+                list.SelectNextItem(false);
+                Assert.Same(first, list.SelectedItem);
+
+                Ui.Raise(Part<Control>(list, "flowPnlTime"), "OnMouseClick", Ui.Left(100, 30));
+                Assert.Equal(new object[] { first, second }, byUser);
+            }
+        }
+
+        [Fact]
+        public void DayButtonsChangeTheDateAndZoomFollowsButtonsAndTrackBar()
+        {
+            var list = new TimeLineList { Size = new Size(500, 150) };
+            using (Ui.Show(list))
+            {
+                var row = list.CreateItem("Gate");
+                list.ItemCollection.Add(row);
+                DateTime? date = null;
+                list.CurrentDateChanged += (s, e) => date = e.Time;
+                Part<MetroButton>(list, "btnNextDay").PerformClick();
+                Assert.Equal(DateTime.Today.AddDays(1), date);
+                Assert.Equal(DateTime.Today.AddDays(1).ToShortDateString(), Part<MetroButton>(list, "btnCurrentDay").Text);
+                Part<MetroButton>(list, "btnPreviousDay").PerformClick();
+                Assert.Equal("Today", Part<MetroButton>(list, "btnCurrentDay").Text);
+
+                var trackBar = Part<MetroTrackBar>(list, "trackBarZoom");
+                Part<MetroButton>(list, "btnZoomIn").PerformClick();
+                Assert.Equal(TimeZoom.TwelveHours, list.ZoomLevel);
+                Assert.Equal(TimeZoom.TwelveHours, row.TimeLine.ZoomLevel);
+                Assert.Equal(1, trackBar.Value);
+                trackBar.Value = 4;
+                Assert.Equal(TimeZoom.OneHour, list.ZoomLevel);
+                Assert.Equal(TimeZoom.OneHour, row.TimeLine.ZoomLevel);
+                Part<MetroButton>(list, "btnZoomOut").PerformClick();
+                Assert.Equal(TimeZoom.ThreeHours, list.ZoomLevel);
+                Assert.Equal(3, trackBar.Value);
+            }
+        }
+
+        [Fact]
+        public void ManyRowsScrollThroughTheVerticalBar()
+        {
+            var list = new TimeLineList { Size = new Size(500, 150) };
+            using (Ui.Show(list))
+            {
+                for (int i = 0; i < 10; i++)
+                    list.ItemCollection.Add(list.CreateItem("Camera " + i));
+                Application.DoEvents();
+                var bar = list.Controls.OfType<MetroScrollBar>().Single();
+                Assert.True(bar.Visible);
+                bar.Value = 60;
+                Application.DoEvents();
+                Assert.Equal(-60, list.ItemCollection[0].Top);
+                Assert.Equal(60, ((Panel)list.Body).VerticalScroll.Value);
+
+                list.ItemCollection.Remove(list.ItemCollection[0]);
+                Assert.Equal(9, list.ItemCollection.Count);
+                Assert.Same(list.ItemCollection[0], list.SelectedItem);
+                Assert.True(list.ItemCollection[0].IsSelected);
+            }
+        }
+    }
+}
