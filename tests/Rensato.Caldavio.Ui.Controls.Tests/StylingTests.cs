@@ -14,19 +14,6 @@ namespace Rensato.Caldavio.Ui.Controls.Tests
                 new[] { actual.Normal, actual.HotTracked, actual.Pressed, actual.Disabled, actual.Selected });
         }
 
-        private static bool Shows(Control control, Color color)
-        {
-            using (var bitmap = new Bitmap(control.Width, control.Height))
-            {
-                control.DrawToBitmap(bitmap, new Rectangle(Point.Empty, control.Size));
-                for (int x = 0; x < bitmap.Width; x++)
-                    for (int y = 0; y < bitmap.Height; y++)
-                        if (bitmap.GetPixel(x, y).ToArgb() == color.ToArgb())
-                            return true;
-                return false;
-            }
-        }
-
         [Fact]
         public void DefaultStyleColoursTheTimeLineListItsButtonsTrackBarAndRuler()
         {
@@ -35,7 +22,7 @@ namespace Rensato.Caldavio.Ui.Controls.Tests
             {
                 var ruler = list.Controls.Find("flowPnlTime", true)[0];
                 Color rulerColor = DefaultTheme.TimeLineControlBackgroundColorSet.Selected;
-                Assert.False(Shows(ruler, rulerColor));
+                Assert.False(Pixels.Shows(ruler, rulerColor));
 
                 list.LoadDefaultStyle();
                 AssertColours(DefaultTheme.TimeLineControlBackgroundColorSet, list.BackgroundColorSet);
@@ -48,7 +35,7 @@ namespace Rensato.Caldavio.Ui.Controls.Tests
                 AssertColours(DefaultTheme.TrackBarThumbColorSet, trackBar.ContentsColorSet);
                 AssertColours(DefaultTheme.ScrollBarThumbColorSet, list.ScrollBarContentsColorSet);
                 Assert.Equal(DefaultTheme.TimeLineCalandarButtonBackgroundColorSet.Normal, today.BackColor);
-                Assert.True(Shows(ruler, rulerColor));
+                Assert.True(Pixels.Shows(ruler, rulerColor));
 
                 var row = list.CreateItem("Gate");
                 AssertColours(DefaultTheme.TimeLineControlContentsColorSet, row.ContentsColorSet);
