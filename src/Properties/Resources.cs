@@ -7,54 +7,24 @@ namespace Rensato.Caldavio.Ui.Controls.Properties
     /// </summary>
     internal static class Resources
     {
-        internal static Bitmap CameraBackground
-        {
-            get { return new Bitmap(64, 64); }
-        }
+        internal static Bitmap CameraBackground => new Bitmap(64, 64);
 
-        internal static Bitmap MenuLeft
-        {
-            get { return new Bitmap(8, 12); }
-        }
+        internal static Bitmap MenuLeft => new Bitmap(8, 12);
 
-        internal static Bitmap MenuRight
-        {
-            get { return new Bitmap(8, 12); }
-        }
+        internal static Bitmap MenuRight => new Bitmap(8, 12);
 
-        internal static Bitmap Play
-        {
-            get { return new Bitmap(24, 24); }
-        }
+        internal static Bitmap Play => new Bitmap(24, 24);
 
-        internal static Bitmap Pause
-        {
-            get { return new Bitmap(24, 24); }
-        }
+        internal static Bitmap Pause => new Bitmap(24, 24);
 
-        internal static Bitmap Rewind
-        {
-            get { return new Bitmap(24, 24); }
-        }
+        internal static Bitmap Rewind => new Bitmap(24, 24);
 
-        internal static Bitmap FastForward
-        {
-            get { return new Bitmap(24, 24); }
-        }
+        internal static Bitmap FastForward => new Bitmap(24, 24);
 
-        internal static Bitmap BackToFiveSecond
-        {
-            get { return new Bitmap(24, 24); }
-        }
+        internal static Bitmap BackToFiveSecond => new Bitmap(24, 24);
 
-        internal static Bitmap BackToTenSecond
-        {
-            get { return new Bitmap(24, 24); }
-        }
+        internal static Bitmap BackToTenSecond => new Bitmap(24, 24);
 
-        internal static Bitmap Speaker
-        {
-            get { return new Bitmap(16, 16); }
-        }
+        internal static Bitmap Speaker => new Bitmap(16, 16);
     }
 }
