@@ -107,15 +107,17 @@ namespace Rensato.Caldavio.Ui.Controls.Tests
             }
         }
 
-        [Fact]
-        public void DraggedTabTearsOffIntoAFormAndDocksBack()
+        /// <summary>
+        /// Drags the second of two tabs out of the strip, then docks its floating form back.
+        /// </summary>
+        private static void TearOffAndDockBack(Control tabs, TabControl.TabPageCollection pages, List<Form> floatingForms)
         {
-            var tabs = new ChromeTabControl { Dock = DockStyle.Fill };
             var content = new Label { Text = "live view" };
             using (var form = Ui.Show(tabs))
             {
-                tabs.AddTab("One", new Label());
-                tabs.AddTab("Two", content);
+                pages.Add("One");
+                pages.Add("Two");
+                pages[1].Controls.Add(content);
                 Application.DoEvents();
                 var button = TabButtons(tabs)[1];
                 button.DoMouseDown(new Point(20, 10));
@@ -123,18 +125,31 @@ namespace Rensato.Caldavio.Ui.Controls.Tests
                 Cursor.Position = form.PointToScreen(new Point(300, 300));
                 Ui.Raise(button, "OnMouseLeave", System.EventArgs.Empty);
 
-                var floating = (MetroForm)tabs.FlyOutForms.Single();
+                var floating = (MetroForm)floatingForms.Single();
                 Assert.Equal("Two", floating.Text);
                 Assert.Same(floating.Body, content.Parent);
-                Assert.Single(tabs.TabPages);
+                Assert.Single(pages);
 
-                floating.FormStyle = FormStyle.Dockable;
                 floating.BackToMain();
                 Application.DoEvents();
-                Assert.Empty(tabs.FlyOutForms);
-                Assert.Equal(new[] { "One", "Two" }, tabs.TabPages.Cast<TabPage>().Select(p => p.Text));
-                Assert.Same(tabs.TabPages[1], content.Parent);
+                Assert.Empty(floatingForms);
+                Assert.Equal(new[] { "One", "Two" }, pages.Cast<TabPage>().Select(p => p.Text));
+                Assert.Same(pages[1], content.Parent);
             }
+        }
+
+        [Fact]
+        public void DraggedChromeTabTearsOffIntoAFormAndDocksBack()
+        {
+            var tabs = new ChromeTabControl { Dock = DockStyle.Fill };
+            TearOffAndDockBack(tabs, tabs.TabPages, tabs.FlyOutForms);
+        }
+
+        [Fact]
+        public void DraggedEnhancedTabTearsOffIntoAFormAndDocksBack()
+        {
+            var tabs = new EnhancedTabControl { Dock = DockStyle.Fill };
+            TearOffAndDockBack(tabs, tabs.TabPages, tabs.FlyOutForms);
         }
     }
 }
