@@ -82,7 +82,7 @@ namespace Rensato.Caldavio.Ui.Controls.Tests
             using (Ui.Show(list))
             {
                 var tile = list.ItemCollection[0];
-                var name = (EditableLabel)tile.Controls.Find("lblDeviceName", true)[0];
+                var name = Ui.Part<EditableLabel>(tile, "lblDeviceName");
                 var box = (TextBox)name.Controls[0];
                 box.Focus();
                 Application.DoEvents();
@@ -90,7 +90,7 @@ namespace Rensato.Caldavio.Ui.Controls.Tests
                 Ui.Raise(box, "OnKeyDown", new KeyEventArgs(Keys.Enter));
                 Assert.Equal("Front gate", tile.DeviceName);
 
-                var picture = tile.Controls.Find("picBackground", true)[0];
+                var picture = Ui.Part<Control>(tile, "picBackground");
                 Ui.Raise(picture, "OnMouseClick", Ui.Left(tile.Width / 2, 60));
                 Assert.True(tile.IsRegistered);
                 Ui.Raise(picture, "OnMouseClick", Ui.Left(tile.Width - 17, 11));

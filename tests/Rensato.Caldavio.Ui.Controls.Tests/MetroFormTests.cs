@@ -14,7 +14,7 @@ namespace Rensato.Caldavio.Ui.Controls.Tests
 
         private static MetroButton HeaderButton(MetroForm form, string name)
         {
-            return (MetroButton)Header(form).Controls.Find(name, true)[0];
+            return Ui.Part<MetroButton>(Header(form), name);
         }
 
         [Fact]

@@ -9,7 +9,7 @@ namespace Rensato.Caldavio.Ui.Controls.Tests
     {
         private static MetroButton Button(PlaybackController controller, string name)
         {
-            return (MetroButton)controller.Controls.Find(name, true)[0];
+            return Ui.Part<MetroButton>(controller, name);
         }
 
         [Fact]
@@ -22,7 +22,7 @@ namespace Rensato.Caldavio.Ui.Controls.Tests
             controller.PlaySpeedChanged += (s, e) => speedChanges++;
             using (Ui.Show(controller))
             {
-                var speeds = (MetroComboBox)controller.Controls.Find("cmbSpeed", true)[0];
+                var speeds = Ui.Part<MetroComboBox>(controller, "cmbSpeed");
                 Assert.Equal(14, speeds.Items.Count);
                 Assert.Equal(PlaySpeed.Forward, controller.PlaySpeed);
                 speeds.SelectedItem = "4x";
@@ -68,7 +68,7 @@ namespace Rensato.Caldavio.Ui.Controls.Tests
                 controller.LoadDefaultStyle();
                 Assert.Equal(DefaultTheme.NormalButtonBackgroundColorSet.HotTracked, Button(controller, "btnPlay").BackgroundColorSet.HotTracked);
                 Assert.Equal(DefaultTheme.ComboBoxBackgroundColorSet.HotTracked, controller.PlaySpeedBackgroundColorSet.HotTracked);
-                var speeds = (MetroComboBox)controller.Controls.Find("cmbSpeed", true)[0];
+                var speeds = Ui.Part<MetroComboBox>(controller, "cmbSpeed");
                 Assert.Equal(DefaultTheme.ComboBoxContentColorSet.Normal, speeds.ForeColor);
             }
         }

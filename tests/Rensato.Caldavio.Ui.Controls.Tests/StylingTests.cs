@@ -20,16 +20,16 @@ namespace Rensato.Caldavio.Ui.Controls.Tests
             var list = new TimeLineList { Size = new Size(500, 150) };
             using (Ui.Show(list))
             {
-                var ruler = list.Controls.Find("flowPnlTime", true)[0];
+                var ruler = Ui.Part<Control>(list, "flowPnlTime");
                 Color rulerColor = DefaultTheme.TimeLineControlBackgroundColorSet.Selected;
                 Assert.False(Pixels.Shows(ruler, rulerColor));
 
                 list.LoadDefaultStyle();
                 AssertColours(DefaultTheme.TimeLineControlBackgroundColorSet, list.BackgroundColorSet);
                 AssertColours(DefaultTheme.TimeLineControlContentsColorSet, list.ContentsColorSet);
-                var today = (MetroButton)list.Controls.Find("btnCurrentDay", true)[0];
-                var zoomIn = (MetroButton)list.Controls.Find("btnZoomIn", true)[0];
-                var trackBar = (MetroTrackBar)list.Controls.Find("trackBarZoom", true)[0];
+                var today = Ui.Part<MetroButton>(list, "btnCurrentDay");
+                var zoomIn = Ui.Part<MetroButton>(list, "btnZoomIn");
+                var trackBar = Ui.Part<MetroTrackBar>(list, "trackBarZoom");
                 AssertColours(DefaultTheme.TimeLineCalandarButtonContentsColorSet, today.ContentsColorSet);
                 AssertColours(DefaultTheme.TimeLineCalandarButtonBackgroundColorSet, zoomIn.BackgroundColorSet);
                 AssertColours(DefaultTheme.TrackBarThumbColorSet, trackBar.ContentsColorSet);
@@ -51,7 +51,7 @@ namespace Rensato.Caldavio.Ui.Controls.Tests
                 form.Show();
                 form.HeaderColor = Color.DarkSlateBlue;
                 var header = form.Controls.OfType<Panel>().First(panel => panel != form.Body);
-                var close = (MetroButton)header.Controls.Find("btnClose", true)[0];
+                var close = Ui.Part<MetroButton>(header, "btnClose");
                 Assert.Equal(Color.DarkSlateBlue, header.BackColor);
                 Assert.Equal(Color.DarkSlateBlue, close.BackgroundColorSet.Normal);
                 Assert.Equal(Color.DarkSlateBlue, close.BackColor);
@@ -81,7 +81,7 @@ namespace Rensato.Caldavio.Ui.Controls.Tests
                 {
                     tabs.FlyOutForms.Add(floating);
                     Stylist.SetStyle(tabs.FormBackgroundColorSet, new ColorSet(Color.Olive));
-                    var close = (MetroButton)floating.Controls.Find("btnClose", true)[0];
+                    var close = Ui.Part<MetroButton>(floating, "btnClose");
                     Assert.Equal(Color.Olive, close.BackgroundColorSet.Normal);
                     tabs.FlyOutForms.Clear();
                 }

@@ -9,11 +9,6 @@ namespace Rensato.Caldavio.Ui.Controls.Tests
 {
     public class TimeLineListTests
     {
-        private static T Part<T>(Control owner, string name) where T : Control
-        {
-            return (T)owner.Controls.Find(name, true)[0];
-        }
-
         [Fact]
         public void RowsAreSelectedByClickKeysAndRulerMovesEveryRow()
         {
@@ -46,7 +41,7 @@ namespace Rensato.Caldavio.Ui.Controls.Tests
                 list.SelectNextItem(false);
                 Assert.Same(first, list.SelectedItem);
 
-                Ui.Raise(Part<Control>(list, "flowPnlTime"), "OnMouseClick", Ui.Left(100, 30));
+                Ui.Raise(Ui.Part<Control>(list, "flowPnlTime"), "OnMouseClick", Ui.Left(100, 30));
                 Assert.Equal(new object[] { first, second }, byUser);
             }
         }
@@ -61,21 +56,21 @@ namespace Rensato.Caldavio.Ui.Controls.Tests
                 list.ItemCollection.Add(row);
                 DateTime? date = null;
                 list.CurrentDateChanged += (s, e) => date = e.Time;
-                Part<MetroButton>(list, "btnNextDay").PerformClick();
+                Ui.Part<MetroButton>(list, "btnNextDay").PerformClick();
                 Assert.Equal(DateTime.Today.AddDays(1), date);
-                Assert.Equal(DateTime.Today.AddDays(1).ToShortDateString(), Part<MetroButton>(list, "btnCurrentDay").Text);
-                Part<MetroButton>(list, "btnPreviousDay").PerformClick();
-                Assert.Equal("Today", Part<MetroButton>(list, "btnCurrentDay").Text);
+                Assert.Equal(DateTime.Today.AddDays(1).ToShortDateString(), Ui.Part<MetroButton>(list, "btnCurrentDay").Text);
+                Ui.Part<MetroButton>(list, "btnPreviousDay").PerformClick();
+                Assert.Equal("Today", Ui.Part<MetroButton>(list, "btnCurrentDay").Text);
 
-                var trackBar = Part<MetroTrackBar>(list, "trackBarZoom");
-                Part<MetroButton>(list, "btnZoomIn").PerformClick();
+                var trackBar = Ui.Part<MetroTrackBar>(list, "trackBarZoom");
+                Ui.Part<MetroButton>(list, "btnZoomIn").PerformClick();
                 Assert.Equal(TimeZoom.TwelveHours, list.ZoomLevel);
                 Assert.Equal(TimeZoom.TwelveHours, row.TimeLine.ZoomLevel);
                 Assert.Equal(1, trackBar.Value);
                 trackBar.Value = 4;
                 Assert.Equal(TimeZoom.OneHour, list.ZoomLevel);
                 Assert.Equal(TimeZoom.OneHour, row.TimeLine.ZoomLevel);
-                Part<MetroButton>(list, "btnZoomOut").PerformClick();
+                Ui.Part<MetroButton>(list, "btnZoomOut").PerformClick();
                 Assert.Equal(TimeZoom.ThreeHours, list.ZoomLevel);
                 Assert.Equal(3, trackBar.Value);
             }

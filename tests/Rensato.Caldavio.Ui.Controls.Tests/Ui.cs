@@ -20,6 +20,14 @@ namespace Rensato.Caldavio.Ui.Controls.Tests
         }
 
         /// <summary>
+        /// A named part inside a control, as its designer code names it.
+        /// </summary>
+        public static T Part<T>(Control owner, string name) where T : Control
+        {
+            return (T)owner.Controls.Find(name, true)[0];
+        }
+
+        /// <summary>
         /// Calls a control's protected input handler, as the window would on a mouse or key event.
         /// </summary>
         public static void Raise(object target, string handler, params object[] args)
