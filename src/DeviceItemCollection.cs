@@ -53,10 +53,8 @@ namespace Rensato.Caldavio.Ui.Controls
                     {
                         if (x.IsRegistered == y.IsRegistered)
                         {
-                            // A true isDescending gives the plain CompareTo order, so "descending"
-                            // here actually gives ascending text order. Null Ip values on the left
-                            // side would throw.
-                            return x.Ip.CompareTo(y.Ip) * (isDescending ? 1 : -1);
+                            // Null Ip values on the left side would throw.
+                            return x.Ip.CompareTo(y.Ip) * (isDescending ? -1 : 1);
                         }
 
                         if (x.IsRegistered && !y.IsRegistered)
@@ -76,7 +74,7 @@ namespace Rensato.Caldavio.Ui.Controls
                     {
                         if (x.IsRegistered == y.IsRegistered)
                         {
-                            return x.DeviceName.CompareTo(y.DeviceName) * (isDescending ? 1 : -1);
+                            return x.DeviceName.CompareTo(y.DeviceName) * (isDescending ? -1 : 1);
                         }
 
                         if (x.IsRegistered && !y.IsRegistered)

@@ -160,8 +160,8 @@ namespace Rensato.Caldavio.Ui.Controls
             {
                 Name = item.MacAddress,
                 Width = this.baseItemWidth,                
-                Ip = item.Ip,
                 Port = item.Port,
+                Ip = item.Ip,
                 DeviceName = item.DeviceName,
                 MacAddress = item.MacAddress,
                 IsRegistered = item.IsRegistered,

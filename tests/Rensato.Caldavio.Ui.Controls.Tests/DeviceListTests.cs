@@ -26,6 +26,7 @@ namespace Rensato.Caldavio.Ui.Controls.Tests
                 var gate = list.ItemCollection[0];
                 var lobby = list.ItemCollection[1];
                 Assert.Equal("10.0.0.3", gate.Ip);
+                Assert.Equal("10.0.0.3:80", Ui.Part<Label>(gate, "lblIp").Text);
                 Assert.Equal(8080, lobby.Port);
                 Assert.True(lobby.IsRegistered);
                 Assert.Same(gate, list.SelectedItem);
@@ -60,9 +61,9 @@ namespace Rensato.Caldavio.Ui.Controls.Tests
             using (Ui.Show(list))
             {
                 list.SortItems(SortType.Ip, true);
-                Assert.Equal(new[] { "c", "a", "b" }, list.ItemCollection.Cast<DeviceItem>().Select(d => d.MacAddress));
+                Assert.Equal(new[] { "c", "b", "a" }, list.ItemCollection.Cast<DeviceItem>().Select(d => d.MacAddress));
                 list.SortItems(SortType.Model, false);
-                Assert.Equal(new[] { "b", "a", "c" }, list.ItemCollection.Cast<DeviceItem>().Select(d => d.MacAddress));
+                Assert.Equal(new[] { "a", "b", "c" }, list.ItemCollection.Cast<DeviceItem>().Select(d => d.MacAddress));
                 Assert.Equal(list.ItemCollection[1].Left, list.ItemCollection[0].Left + 192);
 
                 list.ViewMode = ViewMode.View;
