@@ -830,6 +830,7 @@ namespace Rensato.Caldavio.Ui.Controls
                                             mouseLocation.Y - (dockableForm.HeaderHeight / 2));
                 dockableForm.BackToMainButtonClick += this.OnDockableFormBackToMainButtonClick;
                 dockableForm.FormClosing += this.OnDockableFormClosing;
+                dockableForm.FormClosed += this.OnDockableFormClosed;
                 Cursor.Current = Cursors.Default;
                 dockableForm.Show();
                 // TopMost is set only around DoReleaseCapture, so the new form stays in front
