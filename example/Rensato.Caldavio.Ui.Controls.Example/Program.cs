@@ -27,7 +27,9 @@ namespace Rensato.Caldavio.Ui.Controls.Example
 
         private static Control CreateTimeLineList()
         {
-            var list = new TimeLineList();
+            // Mono's MonthCalendar refuses null bolded dates, which .NET takes as none, so the
+            // calendar behind the date button gets the days with recordings.
+            var list = new TimeLineList { RecordedDates = new[] { DateTime.Today } };
             list.LoadDefaultStyle();
             foreach (string camera in new[] { "Gate", "Lobby" })
             {
@@ -64,7 +66,7 @@ namespace Rensato.Caldavio.Ui.Controls.Example
             graph.SeriesCollection.Add(CreateSeries("Out", Color.Orange, 8, 25, 27, 33));
             pie.SeriesCollection.Add(CreateSeries("In", Color.SteelBlue, 105));
             pie.SeriesCollection.Add(CreateSeries("Out", Color.Orange, 93));
-            var split = new SplitContainer { SplitterDistance = 550 };
+            var split = new SplitContainer { Size = new Size(1000, 560), SplitterDistance = 330 };
             split.Panel1.Controls.Add(graph);
             split.Panel2.Controls.Add(pie);
             return split;
@@ -106,7 +108,7 @@ namespace Rensato.Caldavio.Ui.Controls.Example
                 new MetroTrackBar { Size = new Size(150, 20) },
                 new MetroProgressSpinner { Size = new Size(32, 32), Spinning = true, Value = -1 },
                 steps,
-                new Thermometer { Size = new Size(60, 200), Value = 36 },
+                new Thermometer { Size = new Size(110, 260), Value = 36 },
                 tree
             });
             return panel;

@@ -76,6 +76,60 @@ namespace Rensato.Caldavio.Ui.Controls.Tests
             }
         }
 
+        /// <summary>
+        /// Clicks the date button and, once its modal calendar is open, acts on the calendar. A
+        /// calendar the action leaves open is closed, so the test cannot hang, and reported.
+        /// </summary>
+        private static bool ActOnCalendar(TimeLineList list, Action<MonthCalendar> act)
+        {
+            bool opened = false, leftOpen = false;
+            using (var timer = new Timer { Interval = 50 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    var calendar = Application.OpenForms.OfType<CalendarForm>().FirstOrDefault();
+                    if (calendar != null && opened)
+                    {
+                        leftOpen = true;
+                        calendar.Close();
+                    }
+                    else if (calendar != null)
+                    {
+                        opened = true;
+                        act(Ui.Part<MonthCalendar>(calendar, "monthCalendar"));
+                    }
+                };
+                timer.Start();
+                Ui.Part<MetroButton>(list, "btnCurrentDay").PerformClick();
+            }
+            return opened && !leftOpen;
+        }
+
+        [Fact]
+        public void DateButtonOpensTheCalendarWhosePickSetsTheDateAndEscapeKeepsIt()
+        {
+            var list = new TimeLineList { Size = new Size(500, 150), RecordedDates = new[] { DateTime.Today } };
+            using (Ui.Show(list))
+            {
+                var dates = new List<DateTime>();
+                list.CurrentDateChanged += (s, e) => dates.Add(e.Time);
+                DateTime picked = DateTime.Today.AddDays(-3);
+                Assert.True(ActOnCalendar(list, calendar =>
+                {
+                    Assert.Equal(new[] { DateTime.Today }, calendar.BoldedDates);
+                    calendar.SelectionStart = picked;
+                    Ui.Raise(calendar, "OnDateSelected", new DateRangeEventArgs(picked, picked));
+                }));
+                Assert.Equal(picked, list.CurrentDate);
+                Assert.Equal(new[] { picked }, dates);
+                Assert.Equal(picked.ToShortDateString(), Ui.Part<MetroButton>(list, "btnCurrentDay").Text);
+
+                Assert.True(ActOnCalendar(list, calendar => Ui.Raise(calendar, "OnKeyDown", new KeyEventArgs(Keys.Escape))));
+                Assert.Equal(picked, list.CurrentDate);
+                Assert.Single(dates);
+            }
+        }
+
         [Fact]
         public void ManyRowsScrollThroughTheVerticalBar()
         {
