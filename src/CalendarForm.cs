@@ -13,12 +13,14 @@ namespace Rensato.Caldavio.Ui.Controls
 	{
 		private IContainer components;
         private MonthCalendar monthCalendar;
+        private DateTime initialDate;
 
         public CalendarForm(DateTime initialDate)
         {
 			InitializeComponent();
             // Set after InitializeComponent, because monthCalendar does not exist until then.
             monthCalendar.SelectionStart = initialDate;
+            this.initialDate = initialDate;
 		}
 
         [Browsable(false)]
@@ -43,10 +45,13 @@ namespace Rensato.Caldavio.Ui.Controls
 
 		private void OnFormKeyDown(object sender, KeyEventArgs e)
 		{
-			// Escape also closes without a pick, so SelectedDate then still holds the initial
-			// date.
+			// Escape also closes without a pick, and puts back the initial date, so SelectedDate
+			// then holds it even after browsing.
 			if(e.KeyCode == Keys.Escape)
+			{
+				monthCalendar.SelectionStart = initialDate;
 				Close();
+			}
 		}
 
 		protected override void Dispose(bool disposing)

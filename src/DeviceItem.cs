@@ -208,7 +208,8 @@ namespace Rensato.Caldavio.Ui.Controls
                 if (isChecked != value)
                 {
                     isChecked = value;
-                    this.Invalidate();
+                    // The tick is drawn on the picture box.
+                    picBackground.Invalidate();
                 }
             }
         }
@@ -285,6 +286,7 @@ namespace Rensato.Caldavio.Ui.Controls
                     }
 
                     this.Invalidate();
+                    picBackground.Invalidate();
                 }
             }
         }
@@ -306,7 +308,7 @@ namespace Rensato.Caldavio.Ui.Controls
             // has no visible effect here.
             if (isSelected && viewMode == ViewMode.Setup)
             {
-                using (Pen penBorder = new Pen(new SolidBrush(selectedColor)))
+                using (Pen penBorder = new Pen(selectedColor))
                 {
                     e.Graphics.DrawRectangle(penBorder, rectBorder); // 선택시 주황색 사각형으로 보임
                 }

@@ -171,6 +171,11 @@ namespace Rensato.Caldavio.Ui.Controls
                     container.SelectedItems.Clear();
                     container.SelectedItems.Add(this.List[0] as IDeviceItem);
                 }
+                else
+                {
+                    container.SelectedItem = null;
+                    container.SelectedItems.Clear();
+                }
 
                 container.Body.Controls.Remove(item);
                 item.Click -= container.OnItemClicked;
@@ -248,7 +253,8 @@ namespace Rensato.Caldavio.Ui.Controls
 
             if (container.Controls != null && container.Controls.Count > 0)
             {
-                foreach (Control ctrl in container.Controls)
+                // A disposed control leaves the collection, so a copy is walked.
+                foreach (Control ctrl in new ArrayList(container.Controls))
                 {
                     ctrl.Dispose();
                 }
@@ -264,7 +270,8 @@ namespace Rensato.Caldavio.Ui.Controls
             // references to the container's event methods.
             if (container.Body.Controls != null && container.Body.Controls.Count > 0)
             {
-                foreach (Control control in container.Body.Controls)
+                // A disposed tile leaves Body, so a copy is walked.
+                foreach (Control control in new ArrayList(container.Body.Controls))
                 {
                     DeviceItem item = control as DeviceItem;
                     if (item != null)

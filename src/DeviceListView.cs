@@ -421,6 +421,8 @@ namespace Rensato.Caldavio.Ui.Controls
                     item.IsSelected = true;
                     this.selectedItems.Add(item);
                 }
+                if (this.SelectedItemsChanged != null)
+                    this.SelectedItemsChanged(this, new EventArgs());
                 this.SelectedItem = this.selectedItems[0];
                 this.Refresh();
             }
@@ -439,13 +441,9 @@ namespace Rensato.Caldavio.Ui.Controls
         {
             if (e.Button == MouseButtons.Right && this.contextMenuStrip != null)
             {
-                Form form = this.FindForm();
-                // Builds a screen point for the menu from the form position, this control's
-                // location and the click offset.
-                System.Drawing.Point clientLocation = form.PointToClient(this.Parent.PointToScreen(this.Location));
-                clientLocation.Offset(form.Location);
-                clientLocation.Offset(this.Location);
-                clientLocation.Offset(e.Location);
+                // The click offset is relative to the body, so the body turns it into the screen
+                // point for the menu.
+                System.Drawing.Point clientLocation = this.pnlBody.PointToScreen(e.Location);
                 this.contextMenuStrip.Show(clientLocation);
             }
             this.Focus();

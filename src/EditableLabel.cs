@@ -79,8 +79,7 @@ namespace Rensato.Caldavio.Ui.Controls
             }
             set
             {
-                // The setter replaces the whole text rather than the selection.
-                this.baseTextBox.Text = value;
+                this.baseTextBox.SelectedText = value;
             }
         }
         [Category("Additional Appearance")]

@@ -80,6 +80,10 @@ namespace Rensato.Caldavio.Ui.Controls
                     (List[0] as TimeLineItem).IsSelected = true;
                     container.SelectedItem = (List[0] as TimeLineItem);
                 }
+                else
+                {
+                    container.SelectedItem = null;
+                }
 
                 // Handlers are detached before Dispose so the disposed row keeps no references
                 // into the container.
@@ -98,6 +102,7 @@ namespace Rensato.Caldavio.Ui.Controls
         {
             List.Insert(index, item);
             item.IsSelected = true;
+            item.TimeLine.ZoomLevel = container.ZoomLevel;
             container.SelectedItem = item;
 
             AttachEvents(item);
@@ -123,7 +128,8 @@ namespace Rensato.Caldavio.Ui.Controls
             // 이것도 Dispose() 에 의해 개체가 해제되야 한다.
             if (container.Controls != null && container.Controls.Count > 0)
             {
-                foreach (Control control in container.Controls)
+                // A disposed control leaves the collection, so a copy is walked.
+                foreach (Control control in new ArrayList(container.Controls))
                 {
                     control.Dispose();
                 }
@@ -138,8 +144,8 @@ namespace Rensato.Caldavio.Ui.Controls
         {
             if (container.Controls != null && container.Controls.Count > 0)
             {
-                // This loop disposes Body's children while enumerating that same collection.
-                foreach (Control control in container.Body.Controls)
+                // A disposed row leaves Body, so a copy is walked.
+                foreach (Control control in new ArrayList(container.Body.Controls))
                 {
                     var item = control as TimeLineItem;
                     if (item != null) DetachEvents(item);

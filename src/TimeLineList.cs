@@ -552,7 +552,8 @@ namespace Rensato.Caldavio.Ui.Controls
                     }
                     else if (alignment == HorizontalAlignment.Right)
                     {
-                        DateTime temp = criterion.AddMinutes(((int)this.zoomLevel) * 30);
+                        // The window ends at the criterion, one whole span after its start.
+                        DateTime temp = criterion.AddMinutes(((int)this.zoomLevel) * -60);
                         startMinute = Convert.ToInt32(temp.TimeOfDay.TotalMinutes);
                     }
                 }
@@ -851,7 +852,7 @@ namespace Rensato.Caldavio.Ui.Controls
         private float GetPointerRatio(float currentLocation)
         {
             int verticalScrollWidth = this.verticalScrollBar.Visible ? this.verticalScrollBar.Width : 0;
-            int flowWidth = this.flowPnlTime.Width - verticalScrollWidth;
+            int flowWidth = this.flowPnlTime.Width - 2 - verticalScrollWidth;
             if (flowWidth != 0 && currentLocation < flowWidth && currentLocation > 0f)
             {
                 return currentLocation / flowWidth;

@@ -21,8 +21,16 @@ namespace Rensato.Caldavio.Ui.Controls.Tests
             var list = CreateList(
                 new CameraData("Gate", "10.0.0.3", 80, "00:11"),
                 new CameraData("Lobby", "10.0.0.1", 8080, "00:22", true));
+            list.Location = new Point(30, 20);
+            list.OwnContextMenuStrip = new ContextMenuStrip();
+            list.OwnContextMenuStrip.Items.Add("Refresh");
             using (Ui.Show(list))
             {
+                var body = Ui.Part<Control>(list, "pnlBody");
+                Ui.Raise(body, "OnMouseClick", new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0));
+                Assert.Equal(body.PointToScreen(new Point(5, 5)), list.OwnContextMenuStrip.Bounds.Location);
+                list.OwnContextMenuStrip.Close();
+
                 var gate = list.ItemCollection[0];
                 var lobby = list.ItemCollection[1];
                 Assert.Equal("10.0.0.3", gate.Ip);
@@ -40,7 +48,10 @@ namespace Rensato.Caldavio.Ui.Controls.Tests
                 Assert.Equal(new IDeviceItem[] { lobby }, list.SelectedItems);
                 Assert.False(gate.IsSelected);
 
+                int selectionChanges = 0;
+                list.SelectedItemsChanged += (s, e) => selectionChanges++;
                 Ui.Raise(list, "OnKeyDown", new KeyEventArgs(Keys.Control | Keys.A));
+                Assert.Equal(1, selectionChanges);
                 Assert.Equal(2, list.SelectedItems.Count);
                 Assert.True(gate.IsSelected && lobby.IsSelected);
                 Assert.Same(gate, list.SelectedItem);
@@ -48,6 +59,9 @@ namespace Rensato.Caldavio.Ui.Controls.Tests
                 list.ItemCollection.Remove(gate);
                 Assert.Same(lobby, list.SelectedItem);
                 Assert.True(gate.IsDisposed);
+                list.ItemCollection.Remove(lobby);
+                Assert.Null(list.SelectedItem);
+                Assert.Empty(list.SelectedItems);
             }
         }
 
@@ -73,6 +87,10 @@ namespace Rensato.Caldavio.Ui.Controls.Tests
                 list.ViewMode = ViewMode.Registration;
                 list.CheckAllDevices();
                 Assert.Equal(new[] { true, true, false }, list.ItemCollection.Cast<DeviceItem>().Select(d => d.IsChecked));
+
+                var tiles = list.ItemCollection.Cast<DeviceItem>().ToList();
+                list.ItemCollection.Clear();
+                Assert.All(tiles, tile => Assert.True(tile.IsDisposed));
             }
         }
 
@@ -92,6 +110,11 @@ namespace Rensato.Caldavio.Ui.Controls.Tests
                 Assert.Equal("Front gate", tile.DeviceName);
 
                 var picture = Ui.Part<Control>(tile, "picBackground");
+                int repaints = 0;
+                picture.Invalidated += (s, e) => repaints++;
+                tile.IsChecked = true;
+                Assert.Equal(1, repaints);
+                tile.IsChecked = false;
                 Ui.Raise(picture, "OnMouseClick", Ui.Left(tile.Width / 2, 60));
                 Assert.True(tile.IsRegistered);
                 Ui.Raise(picture, "OnMouseClick", Ui.Left(tile.Width - 17, 11));

@@ -75,6 +75,10 @@ namespace Rensato.Caldavio.Ui.Controls.Tests
                 Ui.Raise(inner, "OnKeyDown", new KeyEventArgs(Keys.Escape));
                 Assert.Equal(1, applied);
                 Assert.Equal("Entrance", label.Text);
+
+                label.Select(0, 3);
+                label.SelectedText = "Side";
+                Assert.Equal("Siderance", inner.Text);
             }
         }
 

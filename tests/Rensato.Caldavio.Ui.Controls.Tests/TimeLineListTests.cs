@@ -43,6 +43,10 @@ namespace Rensato.Caldavio.Ui.Controls.Tests
 
                 Ui.Raise(Ui.Part<Control>(list, "flowPnlTime"), "OnMouseClick", Ui.Left(100, 30));
                 Assert.Equal(new object[] { first, second }, byUser);
+
+                list.ItemCollection.Remove(second);
+                list.ItemCollection.Remove(first);
+                Assert.Null(list.SelectedItem);
             }
         }
 
@@ -73,6 +77,12 @@ namespace Rensato.Caldavio.Ui.Controls.Tests
                 Ui.Part<MetroButton>(list, "btnZoomOut").PerformClick();
                 Assert.Equal(TimeZoom.ThreeHours, list.ZoomLevel);
                 Assert.Equal(3, trackBar.Value);
+
+                var inserted = list.CreateItem("Lobby");
+                list.ItemCollection.Insert(0, inserted);
+                Assert.Equal(TimeZoom.ThreeHours, inserted.TimeLine.ZoomLevel);
+                list.AutoFindStartMinute(DateTime.Today.AddHours(10), HorizontalAlignment.Right);
+                Assert.Equal(420, row.TimeLine.StartMinute);
             }
         }
 
@@ -124,7 +134,11 @@ namespace Rensato.Caldavio.Ui.Controls.Tests
                 Assert.Equal(new[] { picked }, dates);
                 Assert.Equal(picked.ToShortDateString(), Ui.Part<MetroButton>(list, "btnCurrentDay").Text);
 
-                Assert.True(ActOnCalendar(list, calendar => Ui.Raise(calendar, "OnKeyDown", new KeyEventArgs(Keys.Escape))));
+                Assert.True(ActOnCalendar(list, calendar =>
+                {
+                    calendar.SelectionStart = picked.AddDays(-1);
+                    Ui.Raise(calendar, "OnKeyDown", new KeyEventArgs(Keys.Escape));
+                }));
                 Assert.Equal(picked, list.CurrentDate);
                 Assert.Single(dates);
             }
@@ -150,6 +164,10 @@ namespace Rensato.Caldavio.Ui.Controls.Tests
                 Assert.Equal(9, list.ItemCollection.Count);
                 Assert.Same(list.ItemCollection[0], list.SelectedItem);
                 Assert.True(list.ItemCollection[0].IsSelected);
+
+                var rows = list.ItemCollection.Cast<TimeLineItem>().ToList();
+                list.ItemCollection.Clear();
+                Assert.All(rows, row => Assert.True(row.IsDisposed));
             }
         }
     }
