@@ -1,6 +1,7 @@
 namespace Rensato.Caldavio.Ui.Controls
 {
     using System;
+    using System.Collections;
     using System.Collections.Generic;
     using System.ComponentModel;
     using System.ComponentModel.Design;
@@ -514,7 +515,7 @@ namespace Rensato.Caldavio.Ui.Controls
                         var indexOfTab = this.itemList.IndexOf(menuId);
                         if (indexOfTab >= 0)
                         {
-                            foreach (Control control in this.tabControlBase.TabPages[indexOfTab].Controls)
+                            foreach (Control control in new ArrayList(this.tabControlBase.TabPages[indexOfTab].Controls))
                             {
                                 control.Dispose();
                             }
@@ -1012,7 +1013,7 @@ namespace Rensato.Caldavio.Ui.Controls
                 {
                     if (controlMenu.Equals(this.pnlMenu))
                     {
-                        if (mouseX.Y - formLocation.Y > this.pnlMenu.Height - 3)
+                        if (mouseX.Y - formLocation.Y - this.pnlMenu.Top > this.pnlMenu.Height - 3)
                         {
                             this.FlyoutTab(
                             this.draggedButton, new Point(Cursor.Position.X, Cursor.Position.Y));
@@ -1052,11 +1053,17 @@ namespace Rensato.Caldavio.Ui.Controls
 
             if (int.TryParse(state.ToString(), out indexOfControl))
             {
-                while (this.buttonList.Count > indexOfControl &&
-                       this.buttonList[indexOfControl].Left != indexOfControl * this.itemSize.Width)
+                // The list is read on the UI thread only, where tabs are closed.
+                while ((bool)this.Invoke(new Func<bool>(() => this.buttonList.Count > indexOfControl &&
+                       this.buttonList[indexOfControl].Left != indexOfControl * this.itemSize.Width)))
                 {
                     this.Invoke(new Action(() =>
                     {
+                        if (this.buttonList.Count <= indexOfControl)
+                        {
+                            return;
+                        }
+
                         if (this.buttonList[indexOfControl].Left > indexOfControl * this.itemSize.Width)
                         {
                             this.buttonList[indexOfControl].Left -= 1;
@@ -1121,7 +1128,7 @@ namespace Rensato.Caldavio.Ui.Controls
                     this.itemList.Remove(menuId);
                     if (removedTabPage.Controls.Count > 0 && this.disposeChildControls)
                     {
-                        foreach (Control control in removedTabPage.Controls)
+                        foreach (Control control in new ArrayList(removedTabPage.Controls))
                         {
                             control.Dispose();
                         }
@@ -1220,17 +1227,12 @@ namespace Rensato.Caldavio.Ui.Controls
             }
             else
             {
-                // Any non-left click opens the tab context menu. The point is built from
-                // form-relative coordinates and then offset by the form's screen location, which
-                // yields a screen point for Show.
+                // Any non-left click opens the tab context menu. The button turns the click point
+                // into the screen point for Show.
                 var button = sender as Control;
                 if (button != null && this.tabItemContextMenuStrip != null)
                 {
-                    var form = this.FindForm();
-                    var point = form.PointToClient(this.Parent.PointToScreen(this.Location));
-                    point.Offset(form.Location);
-                    point.Offset(button.Location);
-                    point.Offset(e.Location);
+                    var point = button.PointToScreen(e.Location);
                     this.tabItemContextMenuStrip.Show(point);
                 }
             }
@@ -1260,7 +1262,7 @@ namespace Rensato.Caldavio.Ui.Controls
 
                         if (this.disposeChildControls)
                         {
-                            foreach (Control control in this.tabControlBase.TabPages[indexOfTab].Controls)
+                            foreach (Control control in new ArrayList(this.tabControlBase.TabPages[indexOfTab].Controls))
                             {
                                 control.Dispose();
                             }
@@ -1361,9 +1363,11 @@ namespace Rensato.Caldavio.Ui.Controls
             if (this.draggedButton != null)
             {
                 this.draggedButton = null;
-                this.addButton.Visible = this.showAddButton;
                 this.ArrangeMenuButtons();
             }
+
+            // Mouse-down hid the add button, so every release shows it again, dragged or not.
+            this.addButton.Visible = this.showAddButton;
         }
 
         private void OnMenuButtonMouseDown(object sender, MouseEventArgs e)
@@ -1528,7 +1532,7 @@ namespace Rensato.Caldavio.Ui.Controls
                 var borderWidth = (this.ParentForm.Width - this.ParentForm.ClientSize.Width) / 2;
                 var borderHeight = (this.ParentForm.Height - this.ParentForm.ClientSize.Height) - (2 * borderWidth);
                 substractedLocation.Offset(formBase.Location);
-                substractedLocation.Offset(new Point(borderWidth * -1, borderWidth * -1));
+                substractedLocation.Offset(new Point(borderWidth, borderWidth));
                 substractedLocation.Offset(0, borderHeight);
 
                 var rectangle = new Rectangle(

@@ -1,6 +1,7 @@
 namespace Rensato.Caldavio.Ui.Controls
 {
     using System;
+    using System.Collections;
     using System.Collections.Generic;
     using System.ComponentModel;
     using System.Drawing;
@@ -385,7 +386,7 @@ namespace Rensato.Caldavio.Ui.Controls
                         var idx = this.itemList.IndexOf(id);
                         if (idx >= 0)
                         {
-                            foreach (Control control in this.tabControlBase.TabPages[idx].Controls)
+                            foreach (Control control in new ArrayList(this.tabControlBase.TabPages[idx].Controls))
                             {
                                 control.Dispose();
                             }
@@ -444,7 +445,7 @@ namespace Rensato.Caldavio.Ui.Controls
                             // If the newly selected button's right edge falls past the area left
                             // of the arrows, the strip scrolls right by one item. Only one step is
                             // taken per call.
-                            if (this.pnlMenu.Width - this.pnlArrows.Width - itemSize.Width - (pos - this.tblPnlTop.Left) < 0)
+                            if (this.pnlMenu.Width - this.pnlArrows.Width - itemSize.Width - (pos + this.tblPnlTop.Left) < 0)
                             {
                                 this.OnMenuArrowButtonClick(this.btnGoMenuRight, new EventArgs());
                             }
@@ -908,7 +909,7 @@ namespace Rensato.Caldavio.Ui.Controls
                 {
                     if (child.Equals(pnlMenu))
                     {
-                        if ((mp.Y - tabLocation.Y) > (pnlMenu.Height - 3))
+                        if ((mp.Y - tabLocation.Y - pnlMenu.Top) > (pnlMenu.Height - 3))
                         {
                             this.FlyoutTab(draggedButton, new Point(Cursor.Position.X, Cursor.Position.Y));
                             this.draggedButton = null;
@@ -972,7 +973,7 @@ namespace Rensato.Caldavio.Ui.Controls
                     this.itemList.Remove(itemId);
                     if (tabPage.Controls.Count > 0)
                     {
-                        foreach (Control control in tabPage.Controls)
+                        foreach (Control control in new ArrayList(tabPage.Controls))
                         {
                             control.Dispose();
                         }
@@ -1058,14 +1059,9 @@ namespace Rensato.Caldavio.Ui.Controls
                 var button = sender as Control;
                 if (button != null && this.tabItemContextMenuStrip != null)
                 {
-                    var parentForm = this.FindForm();
-                    // The point is built in parent-form client coordinates and then offset by the
-                    // form location, button location and click point. The result is passed to Show
-                    // as a screen position.
-                    var pnlMenuPoint = parentForm.PointToClient(this.Parent.PointToScreen(this.Location));
-                    pnlMenuPoint.Offset(parentForm.Location);
-                    pnlMenuPoint.Offset(button.Location);
-                    pnlMenuPoint.Offset(e.Location);
+                    // The click point is relative to the button, so the button turns it into the
+                    // screen position passed to Show.
+                    var pnlMenuPoint = button.PointToScreen(e.Location);
                     this.tabItemContextMenuStrip.Show(pnlMenuPoint);
                 }
             }
@@ -1086,7 +1082,7 @@ namespace Rensato.Caldavio.Ui.Controls
                     var idx = this.itemList.IndexOf(id);
                     if (idx >= 0)
                     {
-                        foreach (Control control in this.tabControlBase.TabPages[idx].Controls)
+                        foreach (Control control in new ArrayList(this.tabControlBase.TabPages[idx].Controls))
                         {
                             control.Dispose();
                         }
@@ -1286,9 +1282,8 @@ namespace Rensato.Caldavio.Ui.Controls
         private void OnFormButtonColorSetAllColorChanged(object sender, EventArgs e)
         {
             var colorSet = sender as ColorSet;
-            // Restyling floating forms is skipped when no tab buttons exist, even if forms are
-            // open.
-            if (this.buttonList.Count > 0 && colorSet != null)
+            // Floating forms are restyled even when every tab has been torn off.
+            if (this.flyOutFormList.Count > 0 && colorSet != null)
             {
                 foreach (Form form in this.flyOutFormList)
                 {

@@ -34,27 +34,39 @@ namespace Rensato.Caldavio.Ui.Controls.Tests
             tabs.BeforeTabPageRemoved += (s, e) => removed = (TabPage)e.Control;
             using (Ui.Show(tabs))
             {
-                tabs.AddTab("One", new Label());
-                tabs.AddTab("Two", new Label());
+                var contents = new[] { new Label(), new Label(), new Label(), new Label() };
+                tabs.AddTab("One", contents[0]);
+                tabs.AddTab("Two", contents[1]);
                 tabs.AddTab("Three", new Label());
+                tabs.TabPages[0].Controls.Add(contents[2]);
+                tabs.TabPages[1].Controls.Add(contents[3]);
                 Application.DoEvents();
                 Assert.Equal(3, tabs.TabPages.Count);
                 Assert.Equal("Three", tabs.SelectedTab.Text);
                 Assert.True(TabButtons(tabs)[2].IsSelected);
 
+                var addButton = tabs.Controls[1].Controls.OfType<MetroButton>().Single();
+                Ui.Raise(TabButtons(tabs)[0], "OnMouseDown", Ui.Left(10, 10));
+                Ui.Raise(TabButtons(tabs)[0], "OnMouseUp", Ui.Left(10, 10));
                 Ui.Raise(TabButtons(tabs)[0], "OnMouseClick", Ui.Left(10, 10));
                 Assert.Equal("One", tabs.SelectedTab.Text);
+                Assert.True(addButton.Visible);
 
                 ClickCross(TabButtons(tabs)[1]);
                 Assert.Equal("Two", removed.Text);
                 Assert.Equal(new[] { "One", "Three" }, tabs.TabPages.Cast<TabPage>().Select(p => p.Text));
                 Assert.Equal(2, TabButtons(tabs).Count);
+                Assert.True(contents[1].IsDisposed && contents[3].IsDisposed);
 
-                tabs.Controls[1].Controls.OfType<MetroButton>().Single().PerformClick();
+                addButton.PerformClick();
                 tabs.PerformClickAddButton();
                 tabs.ShowAddButton = false;
                 tabs.PerformClickAddButton();
                 Assert.Equal(2, addClicks);
+
+                tabs.CloseAllClosableTab();
+                Assert.Empty(tabs.TabPages);
+                Assert.True(contents[0].IsDisposed && contents[2].IsDisposed);
             }
         }
 
@@ -94,6 +106,8 @@ namespace Rensato.Caldavio.Ui.Controls.Tests
             {
                 tabs.AddTab("Home", false);
                 tabs.AddTab("Cameras", true);
+                var contents = new[] { new Label(), new Label() };
+                tabs.TabPages[1].Controls.AddRange(contents);
                 Application.DoEvents();
                 tabs.SelectNextMenu(false);
                 Application.DoEvents();
@@ -104,11 +118,13 @@ namespace Rensato.Caldavio.Ui.Controls.Tests
                 ClickCross(TabButtons(tabs)[1]);
                 Assert.Equal(new[] { "Home" }, tabs.TabPages.Cast<TabPage>().Select(p => p.Text));
                 Assert.Single(TabButtons(tabs));
+                Assert.True(contents[0].IsDisposed && contents[1].IsDisposed);
             }
         }
 
         /// <summary>
-        /// Drags the second of two tabs out of the strip, then docks its floating form back.
+        /// Drags the second of two tabs along the bottom strip, where it stays, then out of the
+        /// strip, then docks its floating form back.
         /// </summary>
         private static void TearOffAndDockBack(Control tabs, TabControl.TabPageCollection pages, List<Form> floatingForms)
         {
@@ -120,6 +136,12 @@ namespace Rensato.Caldavio.Ui.Controls.Tests
                 pages[1].Controls.Add(content);
                 Application.DoEvents();
                 var button = TabButtons(tabs)[1];
+                button.DoMouseDown(new Point(20, 10));
+                Ui.Raise(button, "OnMouseMove", Ui.Left(22, 10));
+                Cursor.Position = button.PointToScreen(new Point(5, 5));
+                Ui.Raise(button, "OnMouseLeave", System.EventArgs.Empty);
+                Assert.Empty(floatingForms);
+
                 button.DoMouseDown(new Point(20, 10));
                 Ui.Raise(button, "OnMouseMove", Ui.Left(22, 10));
                 Cursor.Position = form.PointToScreen(new Point(300, 300));
@@ -141,14 +163,14 @@ namespace Rensato.Caldavio.Ui.Controls.Tests
         [Fact]
         public void DraggedChromeTabTearsOffIntoAFormAndDocksBack()
         {
-            var tabs = new ChromeTabControl { Dock = DockStyle.Fill };
+            var tabs = new ChromeTabControl { Dock = DockStyle.Fill, Alignment = TabAlignment.Bottom };
             TearOffAndDockBack(tabs, tabs.TabPages, tabs.FlyOutForms);
         }
 
         [Fact]
         public void DraggedEnhancedTabTearsOffIntoAFormAndDocksBack()
         {
-            var tabs = new EnhancedTabControl { Dock = DockStyle.Fill };
+            var tabs = new EnhancedTabControl { Dock = DockStyle.Fill, Alignment = TabAlignment.Bottom };
             TearOffAndDockBack(tabs, tabs.TabPages, tabs.FlyOutForms);
         }
     }
