@@ -28,8 +28,8 @@ namespace Rensato.Caldavio.Ui.Controls
             graphics.SmoothingMode = SmoothingMode.AntiAlias;
             graphics.InterpolationMode = InterpolationMode.HighQualityBilinear;
             graphics.CompositingQuality = CompositingQuality.HighQuality;
-            StringFormat format = new StringFormat() { Alignment = alignment };
 
+            using (StringFormat format = new StringFormat() { Alignment = alignment })
             using (GraphicsPath path = new GraphicsPath())
             {
                 path.AddString(text, font.FontFamily, (int)FontStyle.Bold, fontSize, drawingArea, format);

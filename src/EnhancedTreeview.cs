@@ -255,6 +255,7 @@ namespace Rensato.Caldavio.Ui.Controls {
 
 			if(Nodes != null && Nodes.Count > 0) {
 				height++;
+				width = Nodes[0].Bounds.Left + 24 + Nodes[0].Bounds.Width;
 				var node = Nodes[0].NextVisibleNode;
 				if(node != null) {
 					height++;

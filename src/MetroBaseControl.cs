@@ -104,23 +104,24 @@ namespace Rensato.Caldavio.Ui.Controls
             get { return isSelected; }
             set
             {
-                // This setter reads backgroundColorSet without a null check, so it assumes the
-                // control was built with a background colour set.
                 isSelected = value;
                 // fix background color
-                if (isMouseOver)
+                if (backgroundColorSet != null)
                 {
-                    BackColor = backgroundColorSet.HotTracked;
-                }
-                else
-                {
-                    if (!value)
+                    if (isMouseOver)
                     {
-                        BackColor = backgroundColorSet.Normal;
+                        BackColor = backgroundColorSet.HotTracked;
                     }
                     else
                     {
-                        BackColor = backgroundColorSet.Selected;
+                        if (!value)
+                        {
+                            BackColor = backgroundColorSet.Normal;
+                        }
+                        else
+                        {
+                            BackColor = backgroundColorSet.Selected;
+                        }
                     }
                 }
                 Invalidate();

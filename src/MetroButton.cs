@@ -310,7 +310,7 @@ namespace Rensato.Caldavio.Ui.Controls
                         int b = ShowBorder ? 1 : 0;
                         // The left edge is shifted by one pixel when a border is shown, so the
                         // text does not overlap the border.
-                        Rectangle rect = new Rectangle(b + TextPadding.Left, TextPadding.Top, Width - (b + TextPadding.Right), Height - TextPadding.Vertical);
+                        Rectangle rect = new Rectangle(b + TextPadding.Left, TextPadding.Top, Width - (b + TextPadding.Horizontal), Height - TextPadding.Vertical);
 
                         TextRenderer.DrawText(e.Graphics, text, Font, rect, CurrentContentsColor, DrawingHelper.GetTextFormatFlags(TextAlignment) | TextFormatFlags.EndEllipsis);
                     }
@@ -427,7 +427,7 @@ namespace Rensato.Caldavio.Ui.Controls
                                     }
                                     else
                                     {
-                                        Rectangle rect = new Rectangle(v + TextPadding.Left, 0, Width - (v + TextPadding.Right + imagePadding.Left + monoImage.Width), Height);
+                                        Rectangle rect = new Rectangle(v + TextPadding.Left, 0, Width - (v + TextPadding.Right + imagePadding.Right + monoImage.Width), Height);
                                         TextRenderer.DrawText(e.Graphics, text, Font, rect, CurrentContentsColor, DrawingHelper.GetTextFormatFlags(TextAlignment) | TextFormatFlags.EndEllipsis);
                                     }
                                 }

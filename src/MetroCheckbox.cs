@@ -100,9 +100,8 @@ namespace Rensato.Caldavio.Ui.Controls
             if (Checked)
             {
                 // The first matching state wins: indeterminate always uses the border colour, and
-                // hover outranks pressed, so while the pointer is over the control the pressed
-                // colour is never used, since isMouseOver stays true during a press.
-                Color checkColor = CheckState == CheckState.Indeterminate ? borderColor : isMouseOver ? contentsColorSet.HotTracked : isMouseDown ? contentsColorSet.Pressed : contentsColorSet.Normal;
+                // pressed outranks hover, since isMouseOver stays true during a press.
+                Color checkColor = CheckState == CheckState.Indeterminate ? borderColor : isMouseDown ? contentsColorSet.Pressed : isMouseOver ? contentsColorSet.HotTracked : contentsColorSet.Normal;
 
                 if (useNormalShape)
                 {
@@ -112,9 +111,9 @@ namespace Rensato.Caldavio.Ui.Controls
                         {
                             pen.StartCap = LineCap.Round;
                             pen.EndCap = LineCap.Round;
-                            // This rectangle does not depend on Height, so the tick stays at y 5
-                            // while the box moves with the control's height.
-                            Rectangle rect = new Rectangle(0, 5, 9, 9);
+                            // The tick sits one pixel below the box's top, so it moves with the box
+                            // as the control's height changes: y 5 at Height 20.
+                            Rectangle rect = new Rectangle(0, Height / 2 - 5, 9, 9);
                             // The type array marks one start point and two line points, so
                             // MakeCheckPoints must return exactly three points.
                             using (GraphicsPath path = new GraphicsPath(GraphicPathes.MakeCheckPoints(rect.Top, rect.Left), new byte[] { (byte)PathPointType.Start, (byte)PathPointType.Line, (byte)PathPointType.Line }))

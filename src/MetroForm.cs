@@ -310,9 +310,10 @@ namespace Rensato.Caldavio.Ui.Controls {
                 if(value) {
                     pnlHeader.Height = previousHeaderHeight;
                 } else {
-                    // Hiding stores the current height, and showing restores it. Setting false
-                    // twice stores 0, so a later show keeps the header at zero height.
-                    previousHeaderHeight = pnlHeader.Height;
+                    // Hiding stores the current height, and showing restores it. A header that
+                    // is already hidden keeps the height stored before.
+                    if (pnlHeader.Height != 0)
+                        previousHeaderHeight = pnlHeader.Height;
                     pnlHeader.Height = 0;
                 }
                 AdjustBodyHeight();
@@ -708,7 +709,8 @@ namespace Rensato.Caldavio.Ui.Controls {
                 penLocation = this.borderThickness / 2;
             }
             Rectangle rc = new Rectangle(penLocation, penLocation, this.ClientRectangle.Width - this.borderThickness, this.ClientRectangle.Height - this.borderThickness);
-            e.Graphics.DrawRectangle(new Pen(BorderColor, this.borderThickness), rc);
+            using (Pen pen = new Pen(BorderColor, this.borderThickness))
+                e.Graphics.DrawRectangle(pen, rc);
 
             // A 2-pixel line across the top, drawn at y = 1, covers rows 0 to 1 above the header,
             // which starts at y = 2.
@@ -739,19 +741,18 @@ namespace Rensato.Caldavio.Ui.Controls {
             if((this.useAnimation)) {
                 try {
                     // Opacity rises by 0.02 about every 2 ms, roughly 50 steps. DoEvents keeps
-                    // painting alive during the loop. The base Shown event fires only after the
-                    // fade, and still fires with full opacity if anything throws.
+                    // painting alive during the loop. The base Shown event fires once, only after
+                    // the fade, and still with full opacity if the fade throws.
                     while(this.Opacity < 1) {
                         this.Opacity += .02f;
                         Application.DoEvents();
                         System.Threading.Thread.Sleep(2);
                     }
                     this.Opacity = 1;
-                    base.OnShown(e);
                 } catch {
                     this.Opacity = 1;
-                    base.OnShown(e);
                 }
+                base.OnShown(e);
             } else {
                 base.OnShown(e);
             }

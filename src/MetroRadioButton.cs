@@ -114,10 +114,10 @@ namespace Rensato.Caldavio.Ui.Controls
 
 			if (this.Checked)
 			{
-				// Hover takes priority over press, so the pressed colour shows only while the
-				// mouse is down and not over the control.
-				var fillColor = this.isMouseOver ? this.contentsColorSet.HotTracked : this.isMouseDown
-									? this.contentsColorSet.Pressed
+				// Press takes priority over hover, since the mouse is over the control while it is
+				// down.
+				var fillColor = this.isMouseDown ? this.contentsColorSet.Pressed : this.isMouseOver
+									? this.contentsColorSet.HotTracked
 									: this.contentsColorSet.Normal;
 				using (var brush = new SolidBrush(fillColor))
 				{

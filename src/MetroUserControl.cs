@@ -184,15 +184,15 @@ namespace Rensato.Caldavio.Ui.Controls {
                     if (item.Equals(verticalScrollBar) || item.Equals(horizontalScrollBar)) { continue; }
 
                     if (vertical) {
-                        // The x coordinate is fixed at 0, so only the child's bottom edge is
+                        // The x coordinate is fixed at 0, so only the child's bottom row is
                         // tested.
-                        if (this.ClientRectangle.Contains(new Point(0, item.Top + item.Height))) { continue; }
+                        if (this.ClientRectangle.Contains(new Point(0, item.Top + item.Height - 1))) { continue; }
                         else { return true; }
                     }
                     else {
-                        // The y coordinate is fixed at 0, so only the child's right edge is
+                        // The y coordinate is fixed at 0, so only the child's rightmost column is
                         // tested.
-                        if (this.ClientRectangle.Contains(new Point(item.Left + item.Width, 0))) { continue; }
+                        if (this.ClientRectangle.Contains(new Point(item.Left + item.Width - 1, 0))) { continue; }
                         else { return true; }
                     }
                 }

@@ -33,15 +33,14 @@ namespace Rensato.Caldavio.Ui.Controls
             get => currentIndex;
             set
             {
-                // Clamps into 0..Count-1; with an empty collection this yields -1 after the second
-                // branch is skipped, since 0 is taken first and stays 0.
+                // Clamps into 0..Count-1; with an empty collection the index stays 0.
                 if (value <= 0)
                 {
                     currentIndex = 0;
                 }
                 else if (value >= items.Count)
                 {
-                    currentIndex = items.Count - 1;
+                    currentIndex = Math.Max(items.Count - 1, 0);
                 }
                 else
                 {

@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using Xunit;
 
@@ -30,6 +31,16 @@ namespace Rensato.Caldavio.Ui.Controls.Tests
                     second.DrawToBitmap(bitmap, new Rectangle(Point.Empty, second.Size));
                     Assert.Equal(Color.Red.ToArgb(), bitmap.GetPixel(6, second.Height / 2).ToArgb());
                 }
+
+                checkbox.Height = 40;
+                checkbox.ContentsColorSet.Normal = Color.Blue;
+                using (var bitmap = new Bitmap(checkbox.Width, checkbox.Height))
+                {
+                    checkbox.DrawToBitmap(bitmap, new Rectangle(Point.Empty, checkbox.Size));
+                    var tick = Enumerable.Range(0, 12 * 40).Where(i => bitmap.GetPixel(i % 12, i / 12).ToArgb() == Color.Blue.ToArgb()).Select(i => i / 12).ToList();
+                    Assert.NotEmpty(tick);
+                    Assert.All(tick, y => Assert.InRange(y, 14, 26));
+                }
             }
         }
 
@@ -49,6 +60,9 @@ namespace Rensato.Caldavio.Ui.Controls.Tests
                 Assert.Same(box, textSender);
                 Assert.Same(box, keySender);
                 Assert.Equal("camera", box.Text);
+
+                box.IsSelected = true;
+                Assert.True(box.IsSelected);
             }
         }
 

@@ -31,6 +31,12 @@ namespace Rensato.Caldavio.Ui.Controls.Tests
                 // the request.
                 Ui.Raise(Header(form), "OnMouseDoubleClick", Ui.Left(50, 10, 2));
                 Assert.Equal(ButtonStyle.Restore, HeaderButton(form, "btnMaximize").Style);
+
+                int headerHeight = Header(form).Height;
+                form.ShowHeader = false;
+                form.ShowHeader = false;
+                form.ShowHeader = true;
+                Assert.Equal(headerHeight, Header(form).Height);
             }
         }
 

@@ -11,7 +11,7 @@ namespace Rensato.Caldavio.Ui.Controls.Tests
         public void MetroUserControlShowsBothBarsForALargeChildAndScrollsBothWays()
         {
             var panel = new MetroUserControl();
-            var child = new Panel { Size = new Size(500, 500) };
+            var child = new Panel { Size = new Size(200, 200) };
             panel.Controls.Add(child);
             using (Ui.Show(panel))
             {
@@ -19,6 +19,10 @@ namespace Rensato.Caldavio.Ui.Controls.Tests
                 var bars = panel.Controls.OfType<MetroScrollBar>().ToList();
                 var vertical = bars.Single(b => b.Orientation == ScrollOrientation.VerticalScroll);
                 var horizontal = bars.Single(b => b.Orientation == ScrollOrientation.HorizontalScroll);
+                Assert.False(vertical.Visible || horizontal.Visible);
+
+                child.Size = new Size(500, 500);
+                panel.Size = new Size(201, 201);
                 Assert.True(vertical.Visible && horizontal.Visible);
 
                 vertical.Value = 50;
