@@ -157,7 +157,7 @@ namespace Rensato.Caldavio.Ui.Controls
         }
         [Category(@"Additional Appearance")]
         [Browsable(true)]
-        [DefaultValue(true)]
+        [DefaultValue(false)]
         public bool ShowValueLabel
         {
             get { return this.showValueLabel; }
@@ -172,7 +172,7 @@ namespace Rensato.Caldavio.Ui.Controls
         }
         [Category(@"Additional Appearance")]
         [Browsable(true)]
-        [DefaultValue(true)]
+        [DefaultValue(false)]
         public bool HighlightValue
         {
             get { return this.highlightValue; }
@@ -341,9 +341,10 @@ namespace Rensato.Caldavio.Ui.Controls
             if (this.showTitle)
             {
                 adjustHeight = this.TitleHeight;
-                TextRenderer.DrawText(e.Graphics, this.title,
-                     new Font(this.Font.FontFamily, 12), new Rectangle(5, 0, this.ClientRectangle.Width, adjustHeight), this.ForeColor,
-                     TextFormatFlags.VerticalCenter);
+                using (Font titleFont = new Font(this.Font.FontFamily, 12))
+                    TextRenderer.DrawText(e.Graphics, this.title,
+                         titleFont, new Rectangle(5, 0, this.ClientRectangle.Width, adjustHeight), this.ForeColor,
+                         TextFormatFlags.VerticalCenter);
             }
             float vGraphWidth = this.Width - this.InnerPadding.Horizontal;
             float vGraphHeight = this.Height - this.InnerPadding.Vertical - adjustHeight;
@@ -369,15 +370,17 @@ namespace Rensato.Caldavio.Ui.Controls
 
             if (showXAxisTitle)
             {
-                TextRenderer.DrawText(e.Graphics, this.xAxisTitle,
-                    new Font(this.Font.FontFamily, 10),
-                    new Point(this.InnerPadding.Left + Convert.ToInt32(vGraphWidth) - 3, this.InnerPadding.Top + Convert.ToInt32(vGraphHeight) + 5 + adjustHeight),
-                    this.ForeColor);
+                using (Font axisTitleFont = new Font(this.Font.FontFamily, 10))
+                    TextRenderer.DrawText(e.Graphics, this.xAxisTitle,
+                        axisTitleFont,
+                        new Point(this.InnerPadding.Left + Convert.ToInt32(vGraphWidth) - 3, this.InnerPadding.Top + Convert.ToInt32(vGraphHeight) + 5 + adjustHeight),
+                        this.ForeColor);
             }
 
             if(showYAxisTitle)
             {
-                TextRenderer.DrawText(e.Graphics, this.yAxisTitle, new Font(this.Font.FontFamily, 10), new Point(this.InnerPadding.Left / 2, this.InnerPadding.Top - 25 + adjustHeight), this.ForeColor);
+                using (Font axisTitleFont = new Font(this.Font.FontFamily, 10))
+                    TextRenderer.DrawText(e.Graphics, this.yAxisTitle, axisTitleFont, new Point(this.InnerPadding.Left / 2, this.InnerPadding.Top - 25 + adjustHeight), this.ForeColor);
             }           
 
             if (this.ShowGridLine)

@@ -66,14 +66,14 @@ namespace Rensato.Caldavio.Ui.Controls
                     switch (this.type)
                     {
                         case GraphType.Bar: increment = vGraphWidth / itemCount; break;
-                        // The line chart spaces its points over itemCount - 1 gaps, but the hit
-                        // test divides by itemCount, so hovered indices here follow equal-width
-                        // columns.
-                        case GraphType.Line: increment = itemCount > 1 ? vGraphWidth / itemCount : vGraphWidth; break;
+                        // The line chart spaces its points over itemCount - 1 gaps, as it draws them.
+                        case GraphType.Line: increment = itemCount > 1 ? vGraphWidth / (itemCount - 1) : vGraphWidth; break;
                     }
-                    // For example, a plot 400 pixels wide with 4 items gives steps of 100, so a
-                    // mouse 250 pixels into the plot gives index 2.
-                    this.mouseOverIndex = (int)((e.Location.X - this.InnerPadding.Left) / increment);
+                    // For example, a bar plot 400 pixels wide with 4 items gives steps of 100, so a
+                    // mouse 250 pixels into the plot gives index 2. Line points sit on the step
+                    // edges, so half a step is added to take the nearest point.
+                    float offset = this.type == GraphType.Line && itemCount > 1 ? increment / 2 : 0;
+                    this.mouseOverIndex = (int)((e.Location.X - this.InnerPadding.Left + offset) / increment);
                     this.mouseLocationY = e.Location.Y;
                     this.Invalidate();
                 }
@@ -92,9 +92,9 @@ namespace Rensato.Caldavio.Ui.Controls
         protected override void OnMouseLeave(EventArgs e)
         {
             base.OnMouseLeave(e);
-            // Clears the index without repainting, so a popup already on screen stays until the
-            // next repaint.
+            // Clears the index and repaints, so a popup already on screen goes.
             this.mouseOverIndex = -1;
+            this.Invalidate();
         }
 
         protected override void OnMouseEnter(EventArgs e)
@@ -181,7 +181,7 @@ namespace Rensato.Caldavio.Ui.Controls
                             //Fill
                             PointF[] fillingPoints = new PointF[series.Items.Count + 2];
                             fillingPoints[0] = new PointF(this.InnerPadding.Left + 1, this.InnerPadding.Top + this.TitleHeight + vGraphHeight - 1);
-                            fillingPoints[series.Items.Count + 1] = new PointF(this.InnerPadding.Left + vGraphWidth, this.InnerPadding.Top + this.TitleHeight + vGraphHeight - 1);
+                            fillingPoints[series.Items.Count + 1] = new PointF(points[series.Items.Count - 1].X, this.InnerPadding.Top + this.TitleHeight + vGraphHeight - 1);
                             i = 1;
                             foreach (PointF p in points) { fillingPoints[i++] = p; }
                             // Half transparent, so overlapping filled series and the gridlines
@@ -236,20 +236,23 @@ namespace Rensato.Caldavio.Ui.Controls
                     }
                 }
                 //Draw Value
-                if (!this.ShowValueLabel || valueLabels.Count > 0)
+                if (!this.ShowValueLabel && valueLabels.Count > 0)
                 {
                     //Stack overlapping labels
                     IOrderedEnumerable<Rectangle> orderedRects = valueLabels.Keys.ToList().OrderBy(item => item.Y);
                     int LastValueY = 0;
-                    foreach (Rectangle rect in orderedRects)
+                    using (Font popUpFont = new Font(this.Font.FontFamily, 9))
                     {
-                        String popUpValue = valueLabels[rect].ToString("#,##0.##");
-                        Rectangle labelRect = rect;
-                        // Sorted by top edge, each popup is pushed below the bottom of the one
-                        // drawn before it, so stacked labels do not overlap.
-                        if (LastValueY > labelRect.Y) { labelRect.Offset(0, (LastValueY - labelRect.Y) + 0); }
-                        TextRenderer.DrawText(graphics, popUpValue, new Font(this.Font.FontFamily, 9), labelRect, Color.Black, TextFormatFlags.Bottom);
-                        LastValueY = labelRect.Bottom;
+                        foreach (Rectangle rect in orderedRects)
+                        {
+                            String popUpValue = valueLabels[rect].ToString("#,##0.##");
+                            Rectangle labelRect = rect;
+                            // Sorted by top edge, each popup is pushed below the bottom of the one
+                            // drawn before it, so stacked labels do not overlap.
+                            if (LastValueY > labelRect.Y) { labelRect.Offset(0, (LastValueY - labelRect.Y) + 0); }
+                            TextRenderer.DrawText(graphics, popUpValue, popUpFont, labelRect, Color.Black, TextFormatFlags.Bottom);
+                            LastValueY = labelRect.Bottom;
+                        }
                     }
                 }
             }
@@ -257,9 +260,10 @@ namespace Rensato.Caldavio.Ui.Controls
             {
                 // Also shown when the plot area has no positive width or height, not only when
                 // there are no series.
-                TextRenderer.DrawText(graphics, "NO DATA",
-                new Font(this.Font.FontFamily, 36), this.ClientRectangle,
-                this.ForeColor, TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter);
+                using (Font noDataFont = new Font(this.Font.FontFamily, 36))
+                    TextRenderer.DrawText(graphics, "NO DATA",
+                    noDataFont, this.ClientRectangle,
+                    this.ForeColor, TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter);
             }
         }
 
@@ -355,18 +359,22 @@ namespace Rensato.Caldavio.Ui.Controls
                 }
                 if (!this.ShowValueLabel)
                 {
-                    foreach (KeyValuePair<Rectangle, double> item in valueLabels)
+                    using (Font popUpFont = new Font(this.Font.FontFamily, 9))
                     {
-                        TextRenderer.DrawText(graphics, item.Value.ToString("#,##0.##"), new Font(this.Font.FontFamily, 9)
-                        , item.Key, Color.Black, TextFormatFlags.Bottom | TextFormatFlags.HorizontalCenter);
+                        foreach (KeyValuePair<Rectangle, double> item in valueLabels)
+                        {
+                            TextRenderer.DrawText(graphics, item.Value.ToString("#,##0.##"), popUpFont
+                            , item.Key, Color.Black, TextFormatFlags.Bottom | TextFormatFlags.HorizontalCenter);
+                        }
                     }
                 }
             }
             else
             {
-                TextRenderer.DrawText(graphics, "NO DATA",
-                new Font(this.Font.FontFamily, 36), this.ClientRectangle,
-                this.ForeColor, TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter);
+                using (Font noDataFont = new Font(this.Font.FontFamily, 36))
+                    TextRenderer.DrawText(graphics, "NO DATA",
+                    noDataFont, this.ClientRectangle,
+                    this.ForeColor, TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter);
             }
         }
         #endregion

@@ -122,7 +122,8 @@ namespace Rensato.Caldavio.Ui.Controls {
 
 			if(string.IsNullOrEmpty(title) == false) {
 				titleHeight = 30;
-				TextRenderer.DrawText(e.Graphics, title, new Font(Font.FontFamily, 12), new Rectangle(5, 0, ClientRectangle.Width, titleHeight), ForeColor, TextFormatFlags.VerticalCenter);
+				using(var titleFont = new Font(Font.FontFamily, 12))
+					TextRenderer.DrawText(e.Graphics, title, titleFont, new Rectangle(5, 0, ClientRectangle.Width, titleHeight), ForeColor, TextFormatFlags.VerticalCenter);
 			}
 
 			if(seriesCollection.Count > 0) {
@@ -215,6 +216,8 @@ namespace Rensato.Caldavio.Ui.Controls {
 									var pathHole = new Drawing2D.GraphicsPath();
 									var rectHole = new Rectangle(rect.Left - gapSlice, rect.Top - gapSlice, rect.Width + gapSlice * 2, rect.Height + gapSlice * 2);
 									pathHole.AddPie(rectHole, 270 + a1, a2 - a1);
+									pathSlice.Dispose();
+									pathHole.Dispose();
 
 									// The label sits at the slice's mid angle on the outer radius,
 									// so labels follow the ring's edge.

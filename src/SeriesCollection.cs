@@ -49,10 +49,10 @@ namespace Rensato.Caldavio.Ui.Controls {
 
 		/// <summary>
 		/// Clear goes through CollectionBase, so this hook is the only place it can trigger a
-		/// repaint.
+		/// repaint. It runs once the list is empty, so the labels are rebuilt without the series.
 		/// </summary>
-		protected override void OnClear() {
-			base.OnClear();
+		protected override void OnClearComplete() {
+			base.OnClearComplete();
 			UpdateGraph();
 		}
 

@@ -162,7 +162,7 @@ namespace Rensato.Caldavio.Ui.Controls.Controls
             e.Graphics.FillRectangle(Brushes.White, ctrlRect);
 
             // The bulb is a square as wide as the drawing area, sitting at the bottom.
-            var bulbRect = new Rectangle(Padding.Left, Height - Padding.Vertical - (Width - Padding.Horizontal),
+            var bulbRect = new Rectangle(Padding.Left, Height - Padding.Bottom - (Width - Padding.Horizontal),
                 Width - Padding.Horizontal,
                 Width - Padding.Horizontal);
             var outlineCenterWidth = (bulbRect.Width / 2 % 2) == 0 ? bulbRect.Width / 2 : bulbRect.Width / 2 + 1;

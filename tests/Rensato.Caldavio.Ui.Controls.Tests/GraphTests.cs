@@ -1,3 +1,4 @@
+using System.ComponentModel;
 using System.Drawing;
 using Xunit;
 
@@ -52,6 +53,16 @@ namespace Rensato.Caldavio.Ui.Controls.Tests
                 Assert.True(Pixels.Shows(graph, Color.Blue));
                 graph.GraphType = GraphType.Pie;
                 Assert.Equal(GraphType.Bar, graph.GraphType);
+
+                graph.ShowValueLabel = true;
+                graph.HighlightValue = true;
+                var properties = TypeDescriptor.GetProperties(graph);
+                Assert.True(properties["ShowValueLabel"].ShouldSerializeValue(graph));
+                Assert.True(properties["HighlightValue"].ShouldSerializeValue(graph));
+
+                Assert.Equal(3, graph.XAxisLabels.Count);
+                graph.SeriesCollection.Clear();
+                Assert.Empty(graph.XAxisLabels);
             }
         }
 
