@@ -337,15 +337,17 @@ namespace Rensato.Caldavio.Ui.Controls
                     int ptY = this.Height / 2 - 20;
                     Rectangle rect = new Rectangle(1, ptY, this.Width - 2, 20);
 
-                    TextRenderer.DrawText(
-                        e.Graphics, deviceName, new Font(Font.FontFamily, 10f, FontStyle.Regular), rect, deviceTextColor,
-                        DrawingHelper.GetTextFormatFlags(HorizontalAlignment.Center) | TextFormatFlags.EndEllipsis);
+                    using (Font font = new Font(Font.FontFamily, 10f, FontStyle.Regular))
+                        TextRenderer.DrawText(
+                            e.Graphics, deviceName, font, rect, deviceTextColor,
+                            DrawingHelper.GetTextFormatFlags(HorizontalAlignment.Center) | TextFormatFlags.EndEllipsis);
 
                     rect.Location = new Point(1, ptY + 20);
 
-                    TextRenderer.DrawText(
-                        e.Graphics, ip, new Font(Font.FontFamily, 10f, FontStyle.Regular), rect, deviceTextColor,
-                        DrawingHelper.GetTextFormatFlags(HorizontalAlignment.Center) | TextFormatFlags.EndEllipsis);
+                    using (Font font = new Font(Font.FontFamily, 10f, FontStyle.Regular))
+                        TextRenderer.DrawText(
+                            e.Graphics, ip, font, rect, deviceTextColor,
+                            DrawingHelper.GetTextFormatFlags(HorizontalAlignment.Center) | TextFormatFlags.EndEllipsis);
 
                     rect.Location = new Point(1, ptY + 45);
 
@@ -353,16 +355,18 @@ namespace Rensato.Caldavio.Ui.Controls
                     // the "Not Registered" text.
                     if (!string.IsNullOrEmpty(statusMessage))
                     {
-                        TextRenderer.DrawText(
-                        e.Graphics, statusMessage, new Font(Font.FontFamily, 10f, FontStyle.Italic), rect, failureColor,
-                        DrawingHelper.GetTextFormatFlags(HorizontalAlignment.Center) | TextFormatFlags.EndEllipsis);
+                        using (Font font = new Font(Font.FontFamily, 10f, FontStyle.Italic))
+                            TextRenderer.DrawText(
+                            e.Graphics, statusMessage, font, rect, failureColor,
+                            DrawingHelper.GetTextFormatFlags(HorizontalAlignment.Center) | TextFormatFlags.EndEllipsis);
                     }
                     else
                     {
 
-                        TextRenderer.DrawText(
-                            e.Graphics, "Not Registered", new Font(Font.FontFamily, 10f, FontStyle.Italic), rect, unregisterdColor,
-                            DrawingHelper.GetTextFormatFlags(HorizontalAlignment.Center) | TextFormatFlags.EndEllipsis);
+                        using (Font font = new Font(Font.FontFamily, 10f, FontStyle.Italic))
+                            TextRenderer.DrawText(
+                                e.Graphics, "Not Registered", font, rect, unregisterdColor,
+                                DrawingHelper.GetTextFormatFlags(HorizontalAlignment.Center) | TextFormatFlags.EndEllipsis);
                     }
 
 

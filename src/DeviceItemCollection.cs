@@ -285,6 +285,8 @@ namespace Rensato.Caldavio.Ui.Controls
             }
 
             container.Body.Controls.Clear();
+            container.SelectedItem = null;
+            container.SelectedItems.Clear();
             base.OnClear();
 
             // Forces a collection so that the images of the disposed tiles are reclaimed straight

@@ -1074,12 +1074,13 @@ namespace Rensato.Caldavio.Ui.Controls
             }
 
             int previewLocation = locationX + previewOffset;
-            TextRenderer.DrawText(e.Graphics
-                                ,this.currentTime.ToString("HH:mm:ss")
-                                ,new Font(this.Font.FontFamily, this.Font.Size - 1)
-                                ,new Rectangle(previewLocation, this.Height - 15 - backupLabelVerticalOffset, 100, 15 + backupLabelVerticalOffset)
-                                ,this.isSelected ? Color.White : this.ForeColor
-                                ,TextFormatFlags.VerticalCenter);
+            using (Font labelFont = new Font(this.Font.FontFamily, this.Font.Size - 1))
+                TextRenderer.DrawText(e.Graphics
+                                    ,this.currentTime.ToString("HH:mm:ss")
+                                    ,labelFont
+                                    ,new Rectangle(previewLocation, this.Height - 15 - backupLabelVerticalOffset, 100, 15 + backupLabelVerticalOffset)
+                                    ,this.isSelected ? Color.White : this.ForeColor
+                                    ,TextFormatFlags.VerticalCenter);
 
             // Equal start and end mean there is no range, so nothing is drawn. ResetBackup and a
             // cancelled range both leave it that way.
@@ -1122,17 +1123,21 @@ namespace Rensato.Caldavio.Ui.Controls
                     if (timespan.TotalSeconds > 0)
                     {
                         // 백업 시작 시간 표시
-                        TextRenderer.DrawText(e.Graphics, this.InternalBackupStartTime.ToString("HH:mm:ss"), new Font(this.Font.FontFamily, this.Font.Size - 1), new Rectangle((int)area.Left - 100, 0, 95, this.Height), isSelected ? Color.White : this.ForeColor, TextFormatFlags.Right | TextFormatFlags.WordEllipsis);
+                        using (Font labelFont = new Font(this.Font.FontFamily, this.Font.Size - 1))
+                            TextRenderer.DrawText(e.Graphics, this.InternalBackupStartTime.ToString("HH:mm:ss"), labelFont, new Rectangle((int)area.Left - 100, 0, 95, this.Height), isSelected ? Color.White : this.ForeColor, TextFormatFlags.Right | TextFormatFlags.WordEllipsis);
                         // 백업 종료 시간 표시
-                        TextRenderer.DrawText(e.Graphics, this.InternalBackupEndTime.ToString("HH:mm:ss"), new Font(this.Font.FontFamily, this.Font.Size - 1), new Rectangle((int)area.Right + 5, 0, 100, this.Height), isSelected ? Color.White : this.ForeColor, TextFormatFlags.WordEllipsis);
+                        using (Font labelFont = new Font(this.Font.FontFamily, this.Font.Size - 1))
+                            TextRenderer.DrawText(e.Graphics, this.InternalBackupEndTime.ToString("HH:mm:ss"), labelFont, new Rectangle((int)area.Right + 5, 0, 100, this.Height), isSelected ? Color.White : this.ForeColor, TextFormatFlags.WordEllipsis);
                     }
                     else
                     // 백업 영역의 시작이 끝보다 이전이 아니면...
                     {
                         // 왼쪽에 종료 시간 표시
-                        TextRenderer.DrawText(e.Graphics, this.InternalBackupEndTime.ToString("HH:mm:ss"), new Font(this.Font.FontFamily, this.Font.Size - 1), new Rectangle((int)area.Left - 100, 0, 95, this.Height), isSelected ? Color.White : this.ForeColor, TextFormatFlags.Right | TextFormatFlags.WordEllipsis);
+                        using (Font labelFont = new Font(this.Font.FontFamily, this.Font.Size - 1))
+                            TextRenderer.DrawText(e.Graphics, this.InternalBackupEndTime.ToString("HH:mm:ss"), labelFont, new Rectangle((int)area.Left - 100, 0, 95, this.Height), isSelected ? Color.White : this.ForeColor, TextFormatFlags.Right | TextFormatFlags.WordEllipsis);
                         // 오른쪽에 시작 시간 표시
-                        TextRenderer.DrawText(e.Graphics, this.InternalBackupStartTime.ToString("HH:mm:ss"), new Font(this.Font.FontFamily, this.Font.Size - 1), new Rectangle((int)area.Right + 5, 0, 100, this.Height), isSelected ? Color.White : this.ForeColor, TextFormatFlags.WordEllipsis);
+                        using (Font labelFont = new Font(this.Font.FontFamily, this.Font.Size - 1))
+                            TextRenderer.DrawText(e.Graphics, this.InternalBackupStartTime.ToString("HH:mm:ss"), labelFont, new Rectangle((int)area.Right + 5, 0, 100, this.Height), isSelected ? Color.White : this.ForeColor, TextFormatFlags.WordEllipsis);
                     }
                 }
 

@@ -154,6 +154,7 @@ namespace Rensato.Caldavio.Ui.Controls
             }
 
             container.Body.Controls.Clear();
+            container.SelectedItem = null;
 
             base.OnClear();
             // Forces a full collection after every Clear.

@@ -1118,12 +1118,13 @@ namespace Rensato.Caldavio.Ui.Controls
                         // ticks.
                         if (textValue < 24)
                         {
-                            TextRenderer.DrawText(e.Graphics,
-                                   string.Format("{0}:{1}", ((int)textValue).ToString("00"), (decimalPoint * 60f).ToString("00")),
-                                       new Font(this.Font.FontFamily, this.Font.Size - 1f),
-                                           new Rectangle(Convert.ToInt32(Math.Round(pos)), this.headerHeight - 20, Convert.ToInt32(distance), 15),
-                                               this.backgroundColorSet.Selected,
-                                                   TextFormatFlags.Default);
+                            using (Font labelFont = new Font(this.Font.FontFamily, this.Font.Size - 1f))
+                                TextRenderer.DrawText(e.Graphics,
+                                       string.Format("{0}:{1}", ((int)textValue).ToString("00"), (decimalPoint * 60f).ToString("00")),
+                                           labelFont,
+                                               new Rectangle(Convert.ToInt32(Math.Round(pos)), this.headerHeight - 20, Convert.ToInt32(distance), 15),
+                                                   this.backgroundColorSet.Selected,
+                                                       TextFormatFlags.Default);
                             // Each label segment gets five ticks. The first tick is longer and
                             // marks the label's own time.
                             for (int j = 0; j < 5; j++)
@@ -1172,12 +1173,13 @@ namespace Rensato.Caldavio.Ui.Controls
                     }
                     // The time under the mouse is drawn centred in a 100-pixel box around the
                     // cursor.
-                    TextRenderer.DrawText(e.Graphics,
-                                           whereIsPointer.ToString("HH:mm:ss"),
-                                               new Font(this.Font.FontFamily, this.Font.Size - 1f),
-                                                   new Rectangle(mouseLocation.X - 50, 0, 100, flowPnlTime.Height),
-                                                       Color.FromArgb(45, 45, 45),
-                                                           TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter);
+                    using (Font labelFont = new Font(this.Font.FontFamily, this.Font.Size - 1f))
+                        TextRenderer.DrawText(e.Graphics,
+                                               whereIsPointer.ToString("HH:mm:ss"),
+                                                   labelFont,
+                                                       new Rectangle(mouseLocation.X - 50, 0, 100, flowPnlTime.Height),
+                                                           Color.FromArgb(45, 45, 45),
+                                                               TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter);
                 }
             }
         }

@@ -91,6 +91,8 @@ namespace Rensato.Caldavio.Ui.Controls.Tests
                 var tiles = list.ItemCollection.Cast<DeviceItem>().ToList();
                 list.ItemCollection.Clear();
                 Assert.All(tiles, tile => Assert.True(tile.IsDisposed));
+                Assert.Null(list.SelectedItem);
+                Assert.Empty(list.SelectedItems);
             }
         }
 

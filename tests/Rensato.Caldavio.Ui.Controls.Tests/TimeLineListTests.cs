@@ -168,6 +168,7 @@ namespace Rensato.Caldavio.Ui.Controls.Tests
                 var rows = list.ItemCollection.Cast<TimeLineItem>().ToList();
                 list.ItemCollection.Clear();
                 Assert.All(rows, row => Assert.True(row.IsDisposed));
+                Assert.Null(list.SelectedItem);
             }
         }
     }
