@@ -1053,13 +1053,15 @@ namespace Rensato.Caldavio.Ui.Controls
 
             if (int.TryParse(state.ToString(), out indexOfControl))
             {
-                // The list is read on the UI thread only, where tabs are closed.
-                while ((bool)this.Invoke(new Func<bool>(() => this.buttonList.Count > indexOfControl &&
-                       this.buttonList[indexOfControl].Left != indexOfControl * this.itemSize.Width)))
+                bool moving = true;
+                while (moving)
                 {
                     this.Invoke(new Action(() =>
                     {
-                        if (this.buttonList.Count <= indexOfControl)
+                        // The list is read on the UI thread only, where tabs are closed.
+                        moving = this.buttonList.Count > indexOfControl &&
+                                 this.buttonList[indexOfControl].Left != indexOfControl * this.itemSize.Width;
+                        if (!moving)
                         {
                             return;
                         }
