@@ -391,8 +391,10 @@ namespace Rensato.Caldavio.Ui.Controls
                                 control.Dispose();
                             }
 
-                            this.tabControlBase.TabPages[idx].Controls.Clear();
+                            var tabPage = this.tabControlBase.TabPages[idx];
+                            tabPage.Controls.Clear();
                             this.tabControlBase.TabPages.RemoveAt(idx);
+                            tabPage.Dispose();
                             this.itemList.Remove(id);
                             list.Add(button);
                         }
@@ -1087,8 +1089,10 @@ namespace Rensato.Caldavio.Ui.Controls
                             control.Dispose();
                         }
 
-                        this.tabControlBase.TabPages[idx].Controls.Clear();
+                        var tabPage = this.tabControlBase.TabPages[idx];
+                        tabPage.Controls.Clear();
                         this.tabControlBase.TabPages.RemoveAt(idx);
+                        tabPage.Dispose();
                         this.itemList.Remove(id);
                     }
                 }

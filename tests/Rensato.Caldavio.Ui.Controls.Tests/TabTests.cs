@@ -115,10 +115,17 @@ namespace Rensato.Caldavio.Ui.Controls.Tests
                 tabs.CloseCurrentTab();
                 Assert.Equal(2, tabs.TabPages.Count);
 
+                var page = tabs.TabPages[1];
                 ClickCross(TabButtons(tabs)[1]);
                 Assert.Equal(new[] { "Home" }, tabs.TabPages.Cast<TabPage>().Select(p => p.Text));
                 Assert.Single(TabButtons(tabs));
-                Assert.True(contents[0].IsDisposed && contents[1].IsDisposed);
+                Assert.True(contents[0].IsDisposed && contents[1].IsDisposed && page.IsDisposed);
+
+                tabs.AddTab("Playback", true);
+                page = tabs.TabPages[1];
+                tabs.CloseAllClosableTab();
+                Assert.Equal(1, tabs.TabPages.Count);
+                Assert.True(page.IsDisposed);
             }
         }
 
