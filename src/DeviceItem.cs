@@ -338,16 +338,17 @@ namespace Rensato.Caldavio.Ui.Controls
                     Rectangle rect = new Rectangle(1, ptY, this.Width - 2, 20);
 
                     using (Font font = new Font(Font.FontFamily, 10f, FontStyle.Regular))
+                    {
                         TextRenderer.DrawText(
                             e.Graphics, deviceName, font, rect, deviceTextColor,
                             DrawingHelper.GetTextFormatFlags(HorizontalAlignment.Center) | TextFormatFlags.EndEllipsis);
 
-                    rect.Location = new Point(1, ptY + 20);
+                        rect.Location = new Point(1, ptY + 20);
 
-                    using (Font font = new Font(Font.FontFamily, 10f, FontStyle.Regular))
                         TextRenderer.DrawText(
                             e.Graphics, ip, font, rect, deviceTextColor,
                             DrawingHelper.GetTextFormatFlags(HorizontalAlignment.Center) | TextFormatFlags.EndEllipsis);
+                    }
 
                     rect.Location = new Point(1, ptY + 45);
 

@@ -1119,25 +1119,24 @@ namespace Rensato.Caldavio.Ui.Controls
                     // the earlier time.
                     var timespan = this.InternalBackupEndTime - this.InternalBackupStartTime;
 
-                    // 백업 영역의 시작이 끝보다 이전이면...
-                    if (timespan.TotalSeconds > 0)
+                    using (Font labelFont = new Font(this.Font.FontFamily, this.Font.Size - 1))
                     {
-                        // 백업 시작 시간 표시
-                        using (Font labelFont = new Font(this.Font.FontFamily, this.Font.Size - 1))
+                        // 백업 영역의 시작이 끝보다 이전이면...
+                        if (timespan.TotalSeconds > 0)
+                        {
+                            // 백업 시작 시간 표시
                             TextRenderer.DrawText(e.Graphics, this.InternalBackupStartTime.ToString("HH:mm:ss"), labelFont, new Rectangle((int)area.Left - 100, 0, 95, this.Height), isSelected ? Color.White : this.ForeColor, TextFormatFlags.Right | TextFormatFlags.WordEllipsis);
-                        // 백업 종료 시간 표시
-                        using (Font labelFont = new Font(this.Font.FontFamily, this.Font.Size - 1))
+                            // 백업 종료 시간 표시
                             TextRenderer.DrawText(e.Graphics, this.InternalBackupEndTime.ToString("HH:mm:ss"), labelFont, new Rectangle((int)area.Right + 5, 0, 100, this.Height), isSelected ? Color.White : this.ForeColor, TextFormatFlags.WordEllipsis);
-                    }
-                    else
-                    // 백업 영역의 시작이 끝보다 이전이 아니면...
-                    {
-                        // 왼쪽에 종료 시간 표시
-                        using (Font labelFont = new Font(this.Font.FontFamily, this.Font.Size - 1))
+                        }
+                        else
+                        // 백업 영역의 시작이 끝보다 이전이 아니면...
+                        {
+                            // 왼쪽에 종료 시간 표시
                             TextRenderer.DrawText(e.Graphics, this.InternalBackupEndTime.ToString("HH:mm:ss"), labelFont, new Rectangle((int)area.Left - 100, 0, 95, this.Height), isSelected ? Color.White : this.ForeColor, TextFormatFlags.Right | TextFormatFlags.WordEllipsis);
-                        // 오른쪽에 시작 시간 표시
-                        using (Font labelFont = new Font(this.Font.FontFamily, this.Font.Size - 1))
+                            // 오른쪽에 시작 시간 표시
                             TextRenderer.DrawText(e.Graphics, this.InternalBackupStartTime.ToString("HH:mm:ss"), labelFont, new Rectangle((int)area.Right + 5, 0, 100, this.Height), isSelected ? Color.White : this.ForeColor, TextFormatFlags.WordEllipsis);
+                        }
                     }
                 }
 
@@ -1152,42 +1151,45 @@ namespace Rensato.Caldavio.Ui.Controls
                         e.Graphics.FillRectangle(b, progressArea);
                     }
 
-                    // 진행률이 0% 이거나 100% 이면
-                    if (progressValue == 0 || progressValue == 100)
+                    using (Font progressFont = new Font(this.Font.FontFamily, this.Font.Size - 1, FontStyle.Bold))
                     {
-                        // 백업 메시지를 입력한 경우
-                        if (!string.IsNullOrEmpty(this.backupMessage))
+                        // 진행률이 0% 이거나 100% 이면
+                        if (progressValue == 0 || progressValue == 100)
                         {
-                            TextRenderer.DrawText(
-                                e.Graphics,
-                                backupMessage,
-                                new Font(this.Font.FontFamily, this.Font.Size - 1, FontStyle.Bold),
-                                new Rectangle((int)area.Right + 2, 0, 100, this.Height),
-                                isSelected ? Color.White : this.ForeColor,
-                                TextFormatFlags.WordEllipsis);
+                            // 백업 메시지를 입력한 경우
+                            if (!string.IsNullOrEmpty(this.backupMessage))
+                            {
+                                TextRenderer.DrawText(
+                                    e.Graphics,
+                                    backupMessage,
+                                    progressFont,
+                                    new Rectangle((int)area.Right + 2, 0, 100, this.Height),
+                                    isSelected ? Color.White : this.ForeColor,
+                                    TextFormatFlags.WordEllipsis);
+                            }
+                            // 백업 메시지를 입력하지 않은 경우
+                            else
+                            {
+                                TextRenderer.DrawText(
+                                    e.Graphics,
+                                    string.Format("{0}%", this.progressValue),
+                                    progressFont,
+                                    new Rectangle((int)area.Right + 2, 0, 100, this.Height),
+                                    isSelected ? Color.White : this.ForeColor,
+                                    TextFormatFlags.WordEllipsis);
+                            }
                         }
-                        // 백업 메시지를 입력하지 않은 경우
+                        // 진행률이 0% 이거나 100%가 아니면
                         else
                         {
                             TextRenderer.DrawText(
                                 e.Graphics,
                                 string.Format("{0}%", this.progressValue),
-                                new Font(this.Font.FontFamily, this.Font.Size - 1, FontStyle.Bold),
+                                progressFont,
                                 new Rectangle((int)area.Right + 2, 0, 100, this.Height),
                                 isSelected ? Color.White : this.ForeColor,
                                 TextFormatFlags.WordEllipsis);
                         }
-                    }
-                    // 진행률이 0% 이거나 100%가 아니면
-                    else
-                    {
-                        TextRenderer.DrawText(
-                            e.Graphics,
-                            string.Format("{0}%", this.progressValue),
-                            new Font(this.Font.FontFamily, this.Font.Size - 1, FontStyle.Bold),
-                            new Rectangle((int)area.Right + 2, 0, 100, this.Height),
-                            isSelected ? Color.White : this.ForeColor,
-                            TextFormatFlags.WordEllipsis);
                     }
                 }
             }
