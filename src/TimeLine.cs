@@ -36,7 +36,7 @@ namespace Rensato.Caldavio.Ui.Controls
         /// <summary>
         /// 타임라인 컨트롤 시간 구간 구분선 표시 색 기본값
         /// </summary>
-        private Color separtorColor = Color.FromArgb(60, 60, 60);
+        private Color separatorColor = Color.FromArgb(60, 60, 60);
         /// <summary>
         /// 타임라인 컨트롤 현재 시간 포인터 표시 색 기본값
         /// </summary>
@@ -85,7 +85,7 @@ namespace Rensato.Caldavio.Ui.Controls
         /// <summary>
         /// 시작/완료 시각 지정을 위한 포인터 핸들 이동중 여부
         /// </summary>
-        private bool nowDraging;
+        private bool nowDragging;
         private bool isStartHandle;
         private int progressValue;
         /// <summary>
@@ -863,7 +863,7 @@ namespace Rensato.Caldavio.Ui.Controls
                 CreateParams baseParams = base.CreateParams;
                 // WS_EX_COMPOSITED makes Windows paint the window and its children bottom to top
                 // with double buffering, which cuts flicker during drags.
-                baseParams.ExStyle |= (int)0x02000000; // WS_EX_COMPOSITED
+                baseParams.ExStyle |= 0x02000000; // WS_EX_COMPOSITED
                 return baseParams;
             }
         }
@@ -950,7 +950,7 @@ namespace Rensato.Caldavio.Ui.Controls
         {
             get
             {
-                if (!this.nowDraging)
+                if (!this.nowDragging)
                 {
                     return this.backupStartTime;
                 }
@@ -965,7 +965,7 @@ namespace Rensato.Caldavio.Ui.Controls
         {
             get
             {
-                if (!this.nowDraging)
+                if (!this.nowDragging)
                 {
                     return this.backupEndTime;
                 }
@@ -988,15 +988,15 @@ namespace Rensato.Caldavio.Ui.Controls
                     if (item.Duration > 0)
                     {
                         // 현재 표시되는 기간으로 항목 기간 값 나누기
-                        float t = item.Duration / this.CurrentDuration;
+                        float durationRatio = item.Duration / this.CurrentDuration;
                         // 항목의 시작 시간을 비율로 표현
-                        float k = GetRatio(item.StartTime);
+                        float startRatio = GetRatio(item.StartTime);
 
                         // 사전 정의된 색상(Brushes)이 아닌 ARGB형식으로 직접 정의한 색상으로 채울 때 사용
                         using (SolidBrush sb = new SolidBrush(item.Color))
                         {
                             // 타임라인 바에 항목의 구간을 색칠
-                            e.Graphics.FillRectangle(sb, k * this.Width, 3, t * this.Width, this.Height - 2);
+                            e.Graphics.FillRectangle(sb, startRatio * this.Width, 3, durationRatio * this.Width, this.Height - 2);
                         }
                     }
                 }
@@ -1007,21 +1007,21 @@ namespace Rensato.Caldavio.Ui.Controls
             {
                 // The day is cut into 24/2 = 12 equal parts, so 11 dotted lines are drawn at fixed
                 // fractions of the width, whatever the zoom.
-                float m = 24f / separatorTimeSpan;
-                float p = this.Width / m;
-                for (int q = 1; q < m; q++)
+                float separatorCount = 24f / separatorTimeSpan;
+                float separatorGap = this.Width / separatorCount;
+                for (int index = 1; index < separatorCount; index++)
                 {
                     // 구분선 위치
-                    float r = q * p;
+                    float x = index * separatorGap;
                     // 구분선이 가리키는 시각
-                    float s = this.startMinute / 60 + (q / m) * (int)this.zoomLevel;
+                    float hour = this.startMinute / 60 + (index / separatorCount) * (int)this.zoomLevel;
 
-                    if (s < 24)
+                    if (hour < 24)
                     {
-                        using (Pen pen = new Pen(this.separtorColor))
+                        using (Pen pen = new Pen(this.separatorColor))
                         {
                             pen.DashStyle = DashStyle.Dot;
-                            e.Graphics.DrawLine(pen, r, 0, r, this.Height);
+                            e.Graphics.DrawLine(pen, x, 0, x, this.Height);
                         }
                     }
                 }
@@ -1065,10 +1065,10 @@ namespace Rensato.Caldavio.Ui.Controls
                     {
                         // The smoothing mode is put back after each shape, so later lines and text
                         // are drawn without anti-aliasing.
-                        var savedSmoothingModeP1 = e.Graphics.SmoothingMode;
+                        var savedSmoothingMode = e.Graphics.SmoothingMode;
                         e.Graphics.SmoothingMode = SmoothingMode.AntiAlias;
                         e.Graphics.FillPath(playBrush, playPath);
-                        e.Graphics.SmoothingMode = savedSmoothingModeP1;
+                        e.Graphics.SmoothingMode = savedSmoothingMode;
                     }
                 }
             }
@@ -1252,7 +1252,7 @@ namespace Rensato.Caldavio.Ui.Controls
                 // 선택된 상태에서 마우스를 누른 경우
                 if (this.isSelected)
                 {
-                    // These saved values are only written in the shown code.
+                    // These saved values are written here but never read.
                     this.previousTime = this.currentTime;
                     this.previousStartMinute = this.startMinute;
 
@@ -1267,18 +1267,18 @@ namespace Rensato.Caldavio.Ui.Controls
                         // Both handles are tested, and the end handle is tested second, so where
                         // they overlap the end handle wins.
                         var isValid = false;
-                        using (GraphicsPath gPathLeft = new GraphicsPath(this.DragStartIndicatorArea, new[] { (byte)PathPointType.Start, (byte)PathPointType.Line, (byte)PathPointType.Line, (byte)PathPointType.Line, (byte)PathPointType.Line }))
+                        using (GraphicsPath startHandlePath = new GraphicsPath(this.DragStartIndicatorArea, new[] { (byte)PathPointType.Start, (byte)PathPointType.Line, (byte)PathPointType.Line, (byte)PathPointType.Line, (byte)PathPointType.Line }))
                         {
-                            if (gPathLeft.IsVisible(e.Location))
+                            if (startHandlePath.IsVisible(e.Location))
                             {
                                 isStartHandle = true;
                                 isValid = true;
                             }
                         }
 
-                        using (GraphicsPath gPathLeft = new GraphicsPath(this.DragEndIndicatorArea, new[] { (byte)PathPointType.Start, (byte)PathPointType.Line, (byte)PathPointType.Line, (byte)PathPointType.Line, (byte)PathPointType.Line }))
+                        using (GraphicsPath endHandlePath = new GraphicsPath(this.DragEndIndicatorArea, new[] { (byte)PathPointType.Start, (byte)PathPointType.Line, (byte)PathPointType.Line, (byte)PathPointType.Line, (byte)PathPointType.Line }))
                         {
-                            if (gPathLeft.IsVisible(e.Location))
+                            if (endHandlePath.IsVisible(e.Location))
                             {
                                 isStartHandle = false;
                                 isValid = true;
@@ -1297,7 +1297,7 @@ namespace Rensato.Caldavio.Ui.Controls
 
                         // From here on OnPaint and the indicator areas use the temporary times
                         // through InternalBackupStartTime and InternalBackupEndTime.
-                        this.nowDraging = true;
+                        this.nowDragging = true;
                     }
                 }
             }
@@ -1317,7 +1317,7 @@ namespace Rensato.Caldavio.Ui.Controls
                 if (this.backupMode)
                 {
                     // 백업 중이 아니고 백업 영역을 드래그 중일 때
-                    if (!this.nowBackup && this.nowDraging)
+                    if (!this.nowBackup && this.nowDragging)
                     {
                         // 마우스 포인터가 컨트롤 오른쪽 밖에 있는 경우
                         if (e.Location.X > this.Width)
@@ -1422,7 +1422,7 @@ namespace Rensato.Caldavio.Ui.Controls
                     if (this.backupMode)
                     {
                         // 백업 중 상태가 아니면
-                        if (!this.nowBackup && this.nowDraging)
+                        if (!this.nowBackup && this.nowDragging)
                         {
                             // 시작·끝 시간이 변경 없는 상황이면
                             if (this.temporaryBackupStartTime.Equals(this.temporaryBackupEndTime))
@@ -1585,7 +1585,7 @@ namespace Rensato.Caldavio.Ui.Controls
             // This handle and drag state is always cleared, whether or not the control was
             // selected.
             this.isStartHandle = false;
-            this.nowDraging = false;
+            this.nowDragging = false;
             this.isClicked = false;
         }
         /// <summary>
@@ -1602,7 +1602,7 @@ namespace Rensato.Caldavio.Ui.Controls
             // 타이머 간격이 경과할 때 발생하는 이벤트를 중지합니다.
             this.moveTimer.Stop();
 
-            this.nowDraging = false;
+            this.nowDragging = false;
 
             this.showMovePreviousArrow = false;
             this.showMoveNextArrow = false;
@@ -1671,7 +1671,7 @@ namespace Rensato.Caldavio.Ui.Controls
             // division by zero can happen.
             if (this.Width != 0 && currentLocation < this.Width && currentLocation > 0)
             {
-                return (float)currentLocation / this.Width;
+                return currentLocation / this.Width;
             }
             else if (currentLocation >= Width)
             {
@@ -1691,7 +1691,7 @@ namespace Rensato.Caldavio.Ui.Controls
                 // The fraction of the width is turned into minutes from midnight. Example: Width
                 // 600, x 300, zoom value 6, startMinute 360 gives 360 + 6*60*0.5 = 540 minutes,
                 // which is 09:00. AddMinutes takes a double, so seconds come from the fraction.
-                return this.TodayStart.AddMinutes((float)(int)this.zoomLevel * 60 * ratio + this.startMinute);
+                return this.TodayStart.AddMinutes((int)this.zoomLevel * 60 * ratio + this.startMinute);
             }
             else if (currentLocation >= this.Width)
             {
@@ -1848,14 +1848,14 @@ namespace Rensato.Caldavio.Ui.Controls
                 if (!nowChanging)
                 {
                     // This goes through the property, so CurrentTimeChanged is raised.
-                    this.CurrentTime = this.TodayStart.AddMinutes((float)(int)this.zoomLevel * 60 * ratio + this.startMinute);
+                    this.CurrentTime = this.TodayStart.AddMinutes((int)this.zoomLevel * 60 * ratio + this.startMinute);
                 }
                 else
                 {
                     // While the user is still dragging, the field is written directly.
                     // CurrentTimeChanged stays silent and only CurrentTimeChanging is raised, so
                     // listeners can tell a live drag from a final choice.
-                    this.currentTime = this.TodayStart.AddMinutes((float)(int)this.zoomLevel * 60 * ratio + this.startMinute);
+                    this.currentTime = this.TodayStart.AddMinutes((int)this.zoomLevel * 60 * ratio + this.startMinute);
                     if (this.CurrentTimeChanging != null)
                     {
                         this.CurrentTimeChanging(this, new TimeEventArgs(this.currentTime));
