@@ -36,7 +36,7 @@ namespace Rensato.Caldavio.Ui.Controls
             set { monthCalendar.BoldedDates = value; }
         }
 
-		private void OnMonthCalendarSelectionChanged(object sender, DateRangeEventArgs e)
+		private void OnMonthCalendarDateSelected(object sender, DateRangeEventArgs e)
 		{
             // Closing on DateSelected, not on DateChanged, means browsing between months does not
             // dismiss the pop-up.
@@ -73,7 +73,7 @@ namespace Rensato.Caldavio.Ui.Controls
 			this.monthCalendar.TabIndex = 0;
 			this.monthCalendar.TitleBackColor = SystemColors.ActiveCaptionText;
 			this.monthCalendar.TrailingForeColor = SystemColors.Highlight;
-			this.monthCalendar.DateSelected += new DateRangeEventHandler(this.OnMonthCalendarSelectionChanged);
+			this.monthCalendar.DateSelected += new DateRangeEventHandler(this.OnMonthCalendarDateSelected);
 			this.monthCalendar.KeyDown += new KeyEventHandler(this.OnFormKeyDown);
 			this.AutoScaleMode = AutoScaleMode.None;
 			this.ClientSize = new Size(199, 162);

@@ -1,5 +1,5 @@
+using System;
 using System.Windows.Forms;
-using System.Security.Permissions;
 namespace Rensato.Caldavio.Ui.Controls
 {
     /// <summary>
@@ -21,19 +21,18 @@ namespace Rensato.Caldavio.Ui.Controls
             {
                 switch (m.Msg)
                 {
-                    // 0x100 is WM_KEYDOWN; WParam 38 and 40 are the Up and Down virtual-key codes.
-                    case 0x100:
+                    case WinApi.WM_KEYDOWN:
                         TimeLineList list = control as TimeLineList;
                         // Acts only while focus is on the list or inside it.
                         if (list.Focused||list.ContainsFocus)
                         {
-                            if ((int)m.WParam == 38)
+                            if (m.WParam == (IntPtr)Keys.Up)
                             {
                                 list.SelectNextItem(false);
                                 break;
                             }
 
-                            if ((int)m.WParam == 40)
+                            if (m.WParam == (IntPtr)Keys.Down)
                             {
                                 list.SelectNextItem(true);
                                 break;

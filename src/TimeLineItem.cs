@@ -10,7 +10,7 @@ namespace Rensato.Caldavio.Ui.Controls
     {
         private readonly ColorSet backgroundColorSet;
         private readonly ColorSet contentsColorSet;
-        private Color unregisterdColor = Color.FromArgb(150, 150, 150);
+        private Color unregisteredColor = Color.FromArgb(150, 150, 150);
         private Color selectedColor = Color.FromArgb(0, 195, 255);
         private bool isSelected;
         private bool isChecked;
@@ -153,33 +153,33 @@ namespace Rensato.Caldavio.Ui.Controls
         /// </summary>
         public Color GetTimeLineColor(RecordingType type)
         {
-            Color colMemory = Color.FromArgb(108, 176, 0);
+            Color color = Color.FromArgb(108, 176, 0);
 
             switch (type)
             {
                 case RecordingType.Manual:
-                    colMemory = Color.FromArgb(0, 0, 0);
+                    color = Color.FromArgb(0, 0, 0);
                     break;
                 case RecordingType.Sensor:
-                    colMemory = Color.FromArgb(243, 136, 0);
+                    color = Color.FromArgb(243, 136, 0);
                     break;
                 case RecordingType.Motion:
-                    colMemory = Color.FromArgb(0, 209, 255);
+                    color = Color.FromArgb(0, 209, 255);
                     break;
                 case RecordingType.VideoLoss:
-                    colMemory = Color.FromArgb(223, 70, 135);
+                    color = Color.FromArgb(223, 70, 135);
                     break;
                 case RecordingType.VideoAnalysis:
-                    colMemory = Color.FromArgb(177, 0, 234);
+                    color = Color.FromArgb(177, 0, 234);
                     break;
                 case RecordingType.Audio:
-                    colMemory = Color.FromArgb(0, 255, 255);
+                    color = Color.FromArgb(0, 255, 255);
                     break;
 
                 default:
                     break;
             }
-            return colMemory;
+            return color;
         }
 
         protected override void OnPaintBackground(PaintEventArgs e)
@@ -251,7 +251,6 @@ namespace Rensato.Caldavio.Ui.Controls
 
             if (showCheck)
             {
-                // y
                 int paddingY = (ClientRectangle.Height - 13) / 2 ;
 
                 var rect = new Rectangle(2, paddingY, 13, 13);
@@ -265,8 +264,8 @@ namespace Rensato.Caldavio.Ui.Controls
                 }
                 else
                 {
-                    using (var brush = new SolidBrush(unregisterdColor)) e.Graphics.FillEllipse(brush, rect);
-                    using (var pen = new Pen(unregisterdColor)) e.Graphics.DrawEllipse(pen, rect);
+                    using (var brush = new SolidBrush(unregisteredColor)) e.Graphics.FillEllipse(brush, rect);
+                    using (var pen = new Pen(unregisteredColor)) e.Graphics.DrawEllipse(pen, rect);
                 }
 
                 // 체크 그림을 그려 준다.

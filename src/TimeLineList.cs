@@ -502,19 +502,19 @@ namespace Rensato.Caldavio.Ui.Controls
             // either, because the selection does not wrap around.
             if (this.itemCollection.Count > 0 && selectedItem != null)
             {
-                int criterion = this.itemCollection.IndexOf(this.selectedItem);
+                int selectedIndex = this.itemCollection.IndexOf(this.selectedItem);
                 if (isNext == true)
                 {
-                    if (criterion < this.itemCollection.Count - 1)
+                    if (selectedIndex < this.itemCollection.Count - 1)
                     {
-                        this.SelectedItem = this.itemCollection[criterion + 1];
+                        this.SelectedItem = this.itemCollection[selectedIndex + 1];
                     }
                 }
                 else
                 {
-                    if (criterion < this.itemCollection.Count && criterion > 0)
+                    if (selectedIndex < this.itemCollection.Count && selectedIndex > 0)
                     {
-                        this.SelectedItem = this.itemCollection[criterion - 1];
+                        this.SelectedItem = this.itemCollection[selectedIndex - 1];
                     }
                 }
             }
@@ -578,7 +578,7 @@ namespace Rensato.Caldavio.Ui.Controls
         /// <param name="e"></param>
         public void OnItemStartTimeChanged(object sender, TimeEventArgs e)
         {
-            if (this.isSyncronized == true && this.itemCollection != null)
+            if (this.isSynchronized == true && this.itemCollection != null)
             {
                 if (this.itemCollection.Count > 0)
                 {
@@ -693,10 +693,10 @@ namespace Rensato.Caldavio.Ui.Controls
         {
             // Sets equal top and bottom margins so the zoom buttons sit vertically centred in the
             // header. The margin is never negative.
-            int horizontalMargine = (parentHeight - this.btnZoomIn.Height) / 2;
-            horizontalMargine = (horizontalMargine > 0) ? horizontalMargine : 0;
-            this.btnZoomIn.Margin = new System.Windows.Forms.Padding(1, horizontalMargine, 1, horizontalMargine);
-            this.btnZoomOut.Margin = new System.Windows.Forms.Padding(1, horizontalMargine, 1, horizontalMargine);
+            int verticalMargin = (parentHeight - this.btnZoomIn.Height) / 2;
+            verticalMargin = (verticalMargin > 0) ? verticalMargin : 0;
+            this.btnZoomIn.Margin = new System.Windows.Forms.Padding(1, verticalMargin, 1, verticalMargin);
+            this.btnZoomOut.Margin = new System.Windows.Forms.Padding(1, verticalMargin, 1, verticalMargin);
         }
 
         private void ArrangeControls()
@@ -934,7 +934,7 @@ namespace Rensato.Caldavio.Ui.Controls
             }
         }
 
-        private void OnHeaderSpliiterPaint(object sender, PaintEventArgs e)
+        private void OnHeaderSplitterPaint(object sender, PaintEventArgs e)
         {
             SplitContainer container = sender as SplitContainer;
             if (container != null)
@@ -1103,7 +1103,7 @@ namespace Rensato.Caldavio.Ui.Controls
                 float divideCount = 24f / this.separatorTimeSpan;
                 // Example: a panel width of 300 with no scroll bar gives 298 / 12, about 24.8
                 // pixels per label.
-                float distance = (float)(this.flowPnlTime.Width - 2 - verticalScrollWidth) / divideCount;
+                float distance = (this.flowPnlTime.Width - 2 - verticalScrollWidth) / divideCount;
                 using (Pen pen = new Pen(this.backgroundColorSet.Selected))
                 {
                     for (int i = 0; i < divideCount; i++)
@@ -1144,7 +1144,7 @@ namespace Rensato.Caldavio.Ui.Controls
                 }
                 if (this.isMouseOnTimePanel == true)
                 {
-                    DateTime whereIsPointer = this.GetDateTime(this.mouseLocation.X);
+                    DateTime pointerTime = this.GetDateTime(this.mouseLocation.X);
                     using (SolidBrush brush = new SolidBrush(Color.FromArgb(45, 45, 45)))
                     {
                         // The cursor is a pentagon, 8 pixels wide, with its point at the bottom
@@ -1175,7 +1175,7 @@ namespace Rensato.Caldavio.Ui.Controls
                     // cursor.
                     using (Font labelFont = new Font(this.Font.FontFamily, this.Font.Size - 1f))
                         TextRenderer.DrawText(e.Graphics,
-                                               whereIsPointer.ToString("HH:mm:ss"),
+                                               pointerTime.ToString("HH:mm:ss"),
                                                    labelFont,
                                                        new Rectangle(mouseLocation.X - 50, 0, 100, flowPnlTime.Height),
                                                            Color.FromArgb(45, 45, 45),
@@ -1305,7 +1305,7 @@ namespace Rensato.Caldavio.Ui.Controls
             this.splitContainerHeader.SplitterWidth = 2;
             this.splitContainerHeader.TabIndex = 4;
             this.splitContainerHeader.SplitterMoved += new System.Windows.Forms.SplitterEventHandler(this.OnHeaderSplitterMoved);
-            this.splitContainerHeader.Paint += new System.Windows.Forms.PaintEventHandler(this.OnHeaderSpliiterPaint);
+            this.splitContainerHeader.Paint += new System.Windows.Forms.PaintEventHandler(this.OnHeaderSplitterPaint);
             this.splitContainerHeader.MouseEnter += new System.EventHandler(this.OnHeaderSplitterMouseEnter);
             this.splitContainerHeader.MouseLeave += new System.EventHandler(this.OnHeaderSplitterMouseLeave);
             this.splitContainerHeader.MouseUp += new System.Windows.Forms.MouseEventHandler(this.OnHeaderSplitterMouseUp);
@@ -1512,7 +1512,7 @@ namespace Rensato.Caldavio.Ui.Controls
         private int itemHeight = 22;
         private int headerHeight = 50;
         private int deviceNameWidth = 100;
-        private bool isSyncronized = true;
+        private bool isSynchronized = true;
         private Point mouseLocation = new Point();
         private TimeZoom zoomLevel = TimeZoom.TwentyFourHours;
 
