@@ -30,8 +30,8 @@ namespace Rensato.Caldavio.Ui.Controls
 
         private Color textColor = Color.FromArgb(80, 80, 80);
         private Color deviceTextColor = Color.FromArgb(30, 30, 30);
-        private Color unregisterdColor = Color.FromArgb(150, 150, 150);
-        private Color registerdColor = Color.FromArgb(0, 138, 0);
+        private Color unregisteredColor = Color.FromArgb(150, 150, 150);
+        private Color registeredColor = Color.FromArgb(0, 138, 0);
         private Color selectedColor = Color.FromArgb(242, 116, 33);
         private Color borderColor = Color.FromArgb(0, 0, 0);
         private Color successColor = Color.FromArgb(0, 138, 0);
@@ -144,7 +144,7 @@ namespace Rensato.Caldavio.Ui.Controls
                     {
                         picBackground.SizeMode = PictureBoxSizeMode.CenterImage;
                         picBackground.Image = Resources.CameraBackground;
-                        picBackground.BackColor = Color.FromArgb(242, 242, 242); ;
+                        picBackground.BackColor = Color.FromArgb(242, 242, 242);
                     }
                     this.Invalidate();
                 };
@@ -366,7 +366,7 @@ namespace Rensato.Caldavio.Ui.Controls
 
                         using (Font font = new Font(Font.FontFamily, 10f, FontStyle.Italic))
                             TextRenderer.DrawText(
-                                e.Graphics, "Not Registered", font, rect, unregisterdColor,
+                                e.Graphics, "Not Registered", font, rect, unregisteredColor,
                                 DrawingHelper.GetTextFormatFlags(HorizontalAlignment.Center) | TextFormatFlags.EndEllipsis);
                     }
 
@@ -388,10 +388,10 @@ namespace Rensato.Caldavio.Ui.Controls
                         }
                         else
                         {
-                            using (SolidBrush sbCircle = new SolidBrush(unregisterdColor))
+                            using (SolidBrush sbCircle = new SolidBrush(unregisteredColor))
                                 e.Graphics.FillEllipse(sbCircle, circleRect);
 
-                            using (Pen penCircle = new Pen(unregisterdColor))
+                            using (Pen penCircle = new Pen(unregisteredColor))
                                 e.Graphics.DrawEllipse(penCircle, circleRect);
                         }
 

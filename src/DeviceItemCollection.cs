@@ -11,12 +11,12 @@ namespace Rensato.Caldavio.Ui.Controls
     /// </summary>
     public class DeviceItemCollection : CollectionBase, IDisposable
     {
-        internal class CustomComparer : IComparer
+        internal class DeviceItemComparer : IComparer
         {
             private readonly SortType type;
             private readonly bool isDescending;
 
-            public CustomComparer(SortType type, bool isDescending)
+            public DeviceItemComparer(SortType type, bool isDescending)
             {
                 this.type = type;
                 this.isDescending = isDescending;
@@ -221,7 +221,7 @@ namespace Rensato.Caldavio.Ui.Controls
         /// </summary>
         public void Sort(SortType type, bool isDescending)
         {
-            this.InnerList.Sort(new CustomComparer(type, isDescending));
+            this.InnerList.Sort(new DeviceItemComparer(type, isDescending));
             container.ArrangeItems();
         }
 

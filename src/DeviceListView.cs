@@ -196,7 +196,7 @@ namespace Rensato.Caldavio.Ui.Controls
             this.ChangeVerticalScrollStatus();
             if (this.itemCollection != null && this.itemCollection.Count > 0)
             {
-                int previouValue = this.verticalScrollBar.Value;
+                int previousValue = this.verticalScrollBar.Value;
                 // The scroll position is set to 0 while locations are assigned and put back
                 // afterwards, so positions are computed from the top of the panel rather than from
                 // the scrolled offset.
@@ -223,7 +223,7 @@ namespace Rensato.Caldavio.Ui.Controls
                         ++currentRow;
                     }
                 }
-                this.verticalScrollBar.Value = previouValue;
+                this.verticalScrollBar.Value = previousValue;
                 this.ResumeLayout(false);
             }
             this.Invalidate();        
@@ -443,8 +443,8 @@ namespace Rensato.Caldavio.Ui.Controls
             {
                 // The click offset is relative to the body, so the body turns it into the screen
                 // point for the menu.
-                System.Drawing.Point clientLocation = this.pnlBody.PointToScreen(e.Location);
-                this.contextMenuStrip.Show(clientLocation);
+                System.Drawing.Point screenLocation = this.pnlBody.PointToScreen(e.Location);
+                this.contextMenuStrip.Show(screenLocation);
             }
             this.Focus();
         }

@@ -304,9 +304,9 @@ namespace Rensato.Caldavio.Ui.Controls
                     // rectangle is inflated by 2 on each side to cover the offset.
                     int top = (this.Height - this.acceptImageWidth) / 2 - 2;
                     top = top < 0 ? 0 : top;
-                    Point[] pointes = GraphicPathes.MakeCheckPoints(top, right);
+                    Point[] points = GraphicPathes.MakeCheckPoints(top, right);
 
-                    using (GraphicsPath path = new GraphicsPath(pointes, new byte[] { (byte)PathPointType.Start, (byte)PathPointType.Line, (byte)PathPointType.Line }))
+                    using (GraphicsPath path = new GraphicsPath(points, new byte[] { (byte)PathPointType.Start, (byte)PathPointType.Line, (byte)PathPointType.Line }))
                     using (Pen pen = new Pen(Color.DodgerBlue, 3))
                     {
                         pevent.Graphics.SmoothingMode = SmoothingMode.AntiAlias;
