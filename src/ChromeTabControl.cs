@@ -456,13 +456,6 @@ namespace Rensato.Caldavio.Ui.Controls
                 // selected tab button.
                 this.separatorColor = this.backgroundColorSet.Selected;
                 this.pnlMenu.Invalidate();
-                
-                var formColorSet = new ColorSet(
-                    this.contentsColorSet.Normal,
-                    this.backgroundColorSet.HotTracked,
-                    this.backgroundColorSet.Pressed,
-                    this.backgroundColorSet.Disabled,
-                    this.backgroundColorSet.Selected);
             }
         }
 
@@ -560,7 +553,7 @@ namespace Rensato.Caldavio.Ui.Controls
         /// selected, index equals Count, so forward does nothing and backward picks the last
         /// button.
         /// </summary>
-        public void SelectNextMenu(bool isFoward)
+        public void SelectNextMenu(bool isForward)
         {
             if (this.buttonList.Count > 0)
             {
@@ -576,7 +569,7 @@ namespace Rensato.Caldavio.Ui.Controls
                 }
 
                 int menuId;
-                if (isFoward)
+                if (isForward)
                 {
                     // Tag.ToString() throws if a button's Tag is null. Every button created by
                     // AddMenuButton has a Tag.
@@ -757,7 +750,7 @@ namespace Rensato.Caldavio.Ui.Controls
 
         /// <summary>
         /// Returns the smallest non-negative id not in itemList. With initialValue 0 the mask test
-        /// is always true, so every id is counted. For example, ids {0,1,3} give balance 4 against
+        /// is always true, so every id is counted. For example, ids {0,1,3} give span 4 against
         /// count 3, so the gap 2 is returned. Ids {0,1,2} have no gap, so 3 is returned. An empty
         /// list gives 0.
         /// </summary>
@@ -765,7 +758,7 @@ namespace Rensato.Caldavio.Ui.Controls
         {
             var initialValue = 0;
             var newMenuId = initialValue;
-            var endId = 0;
+            var idCount = 0;
             var maximumId = newMenuId;
             if (this.itemList.Count > 0)
             {
@@ -778,20 +771,20 @@ namespace Rensato.Caldavio.Ui.Controls
                             maximumId = menuId;
                         }
 
-                        endId++;
+                        idCount++;
                     }
                 }
             }
 
-            if (endId == 0)
+            if (idCount == 0)
             {
                 return newMenuId;
             }
 
-            var balance = maximumId - newMenuId + 1;
-            // balance differs from the count only when some id between 0 and the maximum is
+            var idSpan = maximumId - newMenuId + 1;
+            // idSpan differs from the count only when some id between 0 and the maximum is
             // missing. The loop then finds the lowest missing one.
-            if (balance != endId)
+            if (idSpan != idCount)
             {
                 for (var i = newMenuId; i < maximumId; i++)
                 {
@@ -1006,29 +999,28 @@ namespace Rensato.Caldavio.Ui.Controls
             if (this.draggedButton != null && this.itemList.Count > 1)
             {
                 var mouseLocation = Cursor.Position;
-                var mouseX = new Point(mouseLocation.X, Cursor.Position.Y);
                 var formLocation = this.PointToScreen(Point.Empty);
-                var controlMenu = this.GetChildAtPoint(new Point(mouseX.X - formLocation.X, mouseX.Y - formLocation.Y));
+                var controlMenu = this.GetChildAtPoint(new Point(mouseLocation.X - formLocation.X, mouseLocation.Y - formLocation.Y));
                 if (controlMenu != null)
                 {
                     if (controlMenu.Equals(this.pnlMenu))
                     {
-                        if (mouseX.Y - formLocation.Y - this.pnlMenu.Top > this.pnlMenu.Height - 3)
+                        if (mouseLocation.Y - formLocation.Y - this.pnlMenu.Top > this.pnlMenu.Height - 3)
                         {
                             this.FlyoutTab(
-                            this.draggedButton, new Point(Cursor.Position.X, Cursor.Position.Y));
+                            this.draggedButton, Cursor.Position);
                         }
                     }
                     else
                     {
                         this.FlyoutTab(
-                            this.draggedButton, new Point(Cursor.Position.X, Cursor.Position.Y));
+                            this.draggedButton, Cursor.Position);
                     }
                 }
                 else
                 {
                     this.FlyoutTab(
-                            this.draggedButton, new Point(Cursor.Position.X, Cursor.Position.Y));
+                            this.draggedButton, Cursor.Position);
                 }
 
                 this.draggedButton = null;
@@ -1234,8 +1226,8 @@ namespace Rensato.Caldavio.Ui.Controls
                 var button = sender as Control;
                 if (button != null && this.tabItemContextMenuStrip != null)
                 {
-                    var point = button.PointToScreen(e.Location);
-                    this.tabItemContextMenuStrip.Show(point);
+                    var screenLocation = button.PointToScreen(e.Location);
+                    this.tabItemContextMenuStrip.Show(screenLocation);
                 }
             }
         }
@@ -1385,9 +1377,8 @@ namespace Rensato.Caldavio.Ui.Controls
             if (this.addedButton != null)
             {
                 var mouseLocation = Cursor.Position;
-                var mouseX = new Point(mouseLocation.X, Cursor.Position.Y);
                 var formLocation = this.PointToScreen(Point.Empty);
-                this.addedButton.DoMouseDown(new Point(mouseX.X - formLocation.X - this.addedButton.Left, mouseX.Y - formLocation.Y - this.addedButton.Top));
+                this.addedButton.DoMouseDown(new Point(mouseLocation.X - formLocation.X - this.addedButton.Left, mouseLocation.Y - formLocation.Y - this.addedButton.Top));
                 this.draggedButton = this.addedButton;
                 this.addedButton = null;
             }
@@ -1400,9 +1391,8 @@ namespace Rensato.Caldavio.Ui.Controls
             if (this.addedButton != null && MouseButtons == MouseButtons.Left)
             {
                 var mouseLocation = Cursor.Position;
-                var mouseX = new Point(mouseLocation.X, Cursor.Position.Y);
                 var formLocation = this.PointToScreen(Point.Empty);
-                this.addedButton.DoMouseDown(new Point(mouseX.X - formLocation.X - this.addedButton.Left, mouseX.Y - formLocation.Y - this.addedButton.Top));
+                this.addedButton.DoMouseDown(new Point(mouseLocation.X - formLocation.X - this.addedButton.Left, mouseLocation.Y - formLocation.Y - this.addedButton.Top));
                 this.draggedButton = this.addedButton;
             }
             else
@@ -1459,18 +1449,17 @@ namespace Rensato.Caldavio.Ui.Controls
                 if (!e.DockByButton && MouseButtons == MouseButtons.Left)
                 {
                     var mouseLocation = Cursor.Position;
-                    var mouseX = new Point(mouseLocation.X, Cursor.Position.Y);
                     var formLocation = this.PointToScreen(Point.Empty);
-                    var usefulLocation = new Point(mouseX.X - formLocation.X,
-                                               mouseX.Y - formLocation.Y - 4 > 0 ? mouseX.Y - formLocation.Y - 2 : 0);
-                    var controlMenu = this.pnlMenu.GetChildAtPoint(usefulLocation);
+                    var menuLocation = new Point(mouseLocation.X - formLocation.X,
+                                               mouseLocation.Y - formLocation.Y - 4 > 0 ? mouseLocation.Y - formLocation.Y - 2 : 0);
+                    var controlMenu = this.pnlMenu.GetChildAtPoint(menuLocation);
                     if (controlMenu != null)
                     {
                         if (controlMenu.Equals(this.pnlMenu))
                         {
                             // The hit test returned the panel itself, so it is retried at y = 1 to
                             // find a button in the same column.
-                            controlMenu = this.pnlMenu.GetChildAtPoint(new Point(mouseX.X - formLocation.X, 1));
+                            controlMenu = this.pnlMenu.GetChildAtPoint(new Point(mouseLocation.X - formLocation.X, 1));
                         }
 
                         if (controlMenu is ClosableButton)
@@ -1487,7 +1476,7 @@ namespace Rensato.Caldavio.Ui.Controls
                     else
                     {
                         this.addedButton = this.buttonList[this.buttonList.Count - 1];
-                        this.addedButton.Left = usefulLocation.X - (this.addedButton.Width / 2);
+                        this.addedButton.Left = menuLocation.X - (this.addedButton.Width / 2);
                     }
                 }
                 else
@@ -1530,15 +1519,15 @@ namespace Rensato.Caldavio.Ui.Controls
                 // border. With a height of 639 and client height 600, that leaves a 23 px title
                 // bar.
                 var formBase = this.FindForm();
-                var substractedLocation = formBase.PointToClient(this.Parent.PointToScreen(this.Location));
+                var stripLocation = formBase.PointToClient(this.Parent.PointToScreen(this.Location));
                 var borderWidth = (this.ParentForm.Width - this.ParentForm.ClientSize.Width) / 2;
                 var borderHeight = (this.ParentForm.Height - this.ParentForm.ClientSize.Height) - (2 * borderWidth);
-                substractedLocation.Offset(formBase.Location);
-                substractedLocation.Offset(new Point(borderWidth, borderWidth));
-                substractedLocation.Offset(0, borderHeight);
+                stripLocation.Offset(formBase.Location);
+                stripLocation.Offset(new Point(borderWidth, borderWidth));
+                stripLocation.Offset(0, borderHeight);
 
                 var rectangle = new Rectangle(
-                    substractedLocation, 
+                    stripLocation, 
                     new Size(this.pnlMenu.Width, this.pnlMenu.Height));
                 var mousePosition = new Point(
                     dockableForm.Location.X + dockableForm.MouseDownPoint.X, 

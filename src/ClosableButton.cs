@@ -147,9 +147,9 @@ namespace Rensato.Caldavio.Ui.Controls
                 // The hit area is two pixels larger than the glyph and starts two pixels higher,
                 // so clicks near the cross still count.
                 var closeButtonTop = Height / 2 - buttonHeight / 2 - 2;
-                var button = new Rectangle(Width - sideMargin - buttonWidth - 1, closeButtonTop, buttonWidth + 2,
+                var closeButtonArea = new Rectangle(Width - sideMargin - buttonWidth - 1, closeButtonTop, buttonWidth + 2,
                                            buttonHeight + 2);
-                if (button.Contains(e.Location))
+                if (closeButtonArea.Contains(e.Location))
                 {
                     if (IsClosable)
                     {

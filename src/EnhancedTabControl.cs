@@ -418,16 +418,16 @@ namespace Rensato.Caldavio.Ui.Controls
                 this.tabControlBase.ControlRemoved += this.OnTabControlRemoved;
                 this.SelectedItemId = this.SelectedItemId;
 
-                this.ArrageMenus();
+                this.ArrangeMenus();
                 GC.Collect();
             }
         }
 
-        public void SelectNextMenu(bool isFoward)
+        public void SelectNextMenu(bool isForward)
         {
             if (this.itemList.Count > 0)
             {
-                if (isFoward)
+                if (isForward)
                 {
                     var idx = this.itemList.IndexOf(this.SelectedItemId);
                     if (idx < 0)
@@ -511,7 +511,7 @@ namespace Rensato.Caldavio.Ui.Controls
         public void CloseCurrentTab()
         {
             var itemId = -1;
-            bool Isclosable = false;
+            bool isClosable = false;
             // 현재 탭의 버튼의 IsClosable 이 true 인지 확인한다.
             if (this.SelectedTab != null && this.SelectedTab.Tag != null &&
                 Int32.TryParse(this.SelectedTab.Tag.ToString(), out itemId))
@@ -523,14 +523,14 @@ namespace Rensato.Caldavio.Ui.Controls
                     if (button.Tag != null && button.IsClosable &&
                         Int32.TryParse(button.Tag.ToString(), out btnId) && itemId.Equals(btnId))
                     {
-                        Isclosable = true;
+                        isClosable = true;
                     }
                 }
             }
 
             // Only tabs whose button is marked closable are removed. Removing the page fires
             // OnTabControlRemoved, which also drops the id and the button.
-            if (Isclosable)
+            if (isClosable)
             {
                 this.tabControlBase.TabPages.Remove(this.SelectedTab);
             }
@@ -750,7 +750,7 @@ namespace Rensato.Caldavio.Ui.Controls
         /// Columns are rebuilt in buttonList order. With no buttons, the one Percent column from
         /// the designer is restored, so the panel still has a column.
         /// </summary>
-        private void ArrageMenus()
+        private void ArrangeMenus()
         {
             this.tblPnlTop.ColumnCount = this.buttonList.Count;
             this.tblPnlTop.ColumnStyles.Clear();
@@ -761,9 +761,9 @@ namespace Rensato.Caldavio.Ui.Controls
                 var count = 0;
                 foreach (var button in this.buttonList)
                 {
-                    this.tblPnlTop.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, (button as Control).Width));
-                    this.tblPnlTop.SetRow((button as Control), 0);
-                    this.tblPnlTop.SetColumn((button as Control), count++);
+                    this.tblPnlTop.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, button.Width));
+                    this.tblPnlTop.SetRow(button, 0);
+                    this.tblPnlTop.SetColumn(button, count++);
                 }
             }
             else
@@ -823,7 +823,7 @@ namespace Rensato.Caldavio.Ui.Controls
                     this.tblPnlTop.Controls.Remove(button);
                     SelectedItemId = previousItemId;
                     this.DisposeMenuButton(button);
-                    this.ArrageMenus();
+                    this.ArrangeMenus();
                 }
 
                 // The form is centred horizontally on the cursor, and its header sits under the
@@ -856,7 +856,7 @@ namespace Rensato.Caldavio.Ui.Controls
 
         #endregion Methods
 
-        #region Attach Detatch events
+        #region Attach Detach events
 
         private void AttachMenuButtonEvents(ClosableButton button)
         {
@@ -903,29 +903,28 @@ namespace Rensato.Caldavio.Ui.Controls
         {
             if (this.draggedButton != null)
             {
-                Point p = System.Windows.Forms.Cursor.Position;
-                var mp = new Point(p.X, Cursor.Position.Y);
+                var cursorPosition = Cursor.Position;
                 var tabLocation = this.PointToScreen(Point.Empty);
-                var child = this.GetChildAtPoint(new Point(mp.X - tabLocation.X, mp.Y - tabLocation.Y));
+                var child = this.GetChildAtPoint(new Point(cursorPosition.X - tabLocation.X, cursorPosition.Y - tabLocation.Y));
                 if (child != null)
                 {
                     if (child.Equals(pnlMenu))
                     {
-                        if ((mp.Y - tabLocation.Y - pnlMenu.Top) > (pnlMenu.Height - 3))
+                        if ((cursorPosition.Y - tabLocation.Y - pnlMenu.Top) > (pnlMenu.Height - 3))
                         {
-                            this.FlyoutTab(draggedButton, new Point(Cursor.Position.X, Cursor.Position.Y));
+                            this.FlyoutTab(draggedButton, Cursor.Position);
                             this.draggedButton = null;
                         }
                     }
                     else
                     {
-                        this.FlyoutTab(draggedButton, new Point(Cursor.Position.X, Cursor.Position.Y));
+                        this.FlyoutTab(draggedButton, Cursor.Position);
                         this.draggedButton = null;
                     }
                 }
                 else
                 {
-                    this.FlyoutTab(draggedButton, new Point(Cursor.Position.X, Cursor.Position.Y));
+                    this.FlyoutTab(draggedButton, Cursor.Position);
                     this.draggedButton = null;
                 }
             }
@@ -993,7 +992,7 @@ namespace Rensato.Caldavio.Ui.Controls
                                 this.buttonList.Remove(button);
                                 button.Dispose();
                                 GC.Collect();
-                                this.ArrageMenus();
+                                this.ArrangeMenus();
                                 break;
                             }
                         }
@@ -1063,8 +1062,8 @@ namespace Rensato.Caldavio.Ui.Controls
                 {
                     // The click point is relative to the button, so the button turns it into the
                     // screen position passed to Show.
-                    var pnlMenuPoint = button.PointToScreen(e.Location);
-                    this.tabItemContextMenuStrip.Show(pnlMenuPoint);
+                    var screenLocation = button.PointToScreen(e.Location);
+                    this.tabItemContextMenuStrip.Show(screenLocation);
                 }
             }
         }
@@ -1105,7 +1104,7 @@ namespace Rensato.Caldavio.Ui.Controls
                 this.SelectedItemId = this.SelectedItemId;
 
                 button.Dispose();
-                this.ArrageMenus();
+                this.ArrangeMenus();
                 GC.Collect();
             }
 
@@ -1139,9 +1138,9 @@ namespace Rensato.Caldavio.Ui.Controls
             this.ChangeArrowEnable();
         }
 
-        #endregion Attach Detatch events
+        #endregion Attach Detach events
 
-        #region Attach Detatch dragged ClosableButton Events
+        #region Attach Detach dragged ClosableButton Events
 
         /// <summary>
         /// A drag begins only for a closable button that is held down. Releasing capture lets
@@ -1165,7 +1164,7 @@ namespace Rensato.Caldavio.Ui.Controls
         private void OnMenuButtonMouseEnter(object sender, EventArgs e)
         {
             // Reordering happens only when enableChangeButtonsOrder is set. The dragged button is
-            // moved in front of the button being entered, and ArrageMenus reassigns the columns.
+            // moved in front of the button being entered, and ArrangeMenus reassigns the columns.
             // Only buttonList changes, so tab order and itemList stay as they were.
             if (this.draggedButton != null && !this.draggedButton.Equals(sender) && this.enableChangeButtonsOrder)
             {
@@ -1176,7 +1175,7 @@ namespace Rensato.Caldavio.Ui.Controls
                     {
                         this.buttonList.Remove(draggedButton);
                         this.buttonList.Insert(this.buttonList.IndexOf(btn), draggedButton);
-                        this.ArrageMenus();
+                        this.ArrangeMenus();
                     }
                 }
             }
@@ -1201,7 +1200,7 @@ namespace Rensato.Caldavio.Ui.Controls
             this.GetChildControlAndFlyOut();
         }
 
-        #endregion Attach Detatch dragged ClosableButton Events
+        #endregion Attach Detach dragged ClosableButton Events
 
         #region EventHandler Flyout Form Events (3)
 

@@ -9,7 +9,7 @@ namespace Rensato.Caldavio.Ui.Controls
     {
         TabControl TabControl { get; }
 
-        void SelectNextMenu(bool isFoward);
+        void SelectNextMenu(bool isForward);
 
         void SelectPreviousTab();
 
