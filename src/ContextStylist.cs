@@ -12,7 +12,7 @@ namespace Rensato.Caldavio.Ui.Controls
         private ContextStylist()
         { }
 
-        #region public methord
+        #region public methods
 
         /// <summary>
         /// Uses SystemColors.Control as the back colour and shows no image margin.

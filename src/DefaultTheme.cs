@@ -254,7 +254,7 @@ namespace Rensato.Caldavio.Ui.Controls
 
         #endregion
 
-        #region public methord
+        #region public methods
 
         /// <summary>
         /// Same values as comboBoxBackgroundColorSet except the first colour, which comes from the

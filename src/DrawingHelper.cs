@@ -16,7 +16,7 @@ namespace Rensato.Caldavio.Ui.Controls
             get { return System.Reflection.Assembly.GetEntryAssembly() == null; }
         }
 
-        #region public methord
+        #region public methods
 
         /// <summary>
         /// Always draws bold in the font's family; the font's own size and style are ignored in
@@ -43,9 +43,9 @@ namespace Rensato.Caldavio.Ui.Controls
 
                 // The fill goes after the stroke so it covers the inner half of the outline,
                 // leaving the outline visible only around the glyphs.
-                using (SolidBrush brush1 = new SolidBrush(fillColor))
+                using (SolidBrush brush = new SolidBrush(fillColor))
                 {
-                    graphics.FillPath(brush1, path);
+                    graphics.FillPath(brush, path);
                 }
             }
         }
@@ -58,21 +58,18 @@ namespace Rensato.Caldavio.Ui.Controls
         {
             if (bitmap != null && bitmap.Height > 0 && bitmap.Width > 0)
             {
-                int w = 0;
-                int h = 0;
-
-                for (h = 0; h < bitmap.Height; h++)
+                for (int y = 0; y < bitmap.Height; y++)
                 {
-                    for (w = 0; w < bitmap.Width; w++)
+                    for (int x = 0; x < bitmap.Width; x++)
                     {
-                        Color pixelColor = bitmap.GetPixel(w, h);
+                        Color pixelColor = bitmap.GetPixel(x, y);
 
                         if (pixelColor != Color.FromArgb(255, 255, 255, 255) && pixelColor.A != 0)
                         {
                             // Pure black keeps its own alpha and takes on contentsColor.
                             if (pixelColor.R == 0 && pixelColor.G == 0 && pixelColor.B == 0)
                             {
-                                bitmap.SetPixel(w, h, Color.FromArgb(pixelColor.A, contentsColor));
+                                bitmap.SetPixel(x, y, Color.FromArgb(pixelColor.A, contentsColor));
                             }
                             else
                             {
@@ -83,12 +80,12 @@ namespace Rensato.Caldavio.Ui.Controls
                                 // becomes alpha 0.
                                 double colorGray = 0.2126 * pixelColor.R + 0.7152 * pixelColor.G + 0.0722 * pixelColor.B;
 
-                                bitmap.SetPixel(w, h, Color.FromArgb(255 - (int)colorGray, contentsColor));
+                                bitmap.SetPixel(x, y, Color.FromArgb(255 - (int)colorGray, contentsColor));
                             }
                         }
                         else if (pixelColor == Color.FromArgb(255, 255, 255, 255))
                         {
-                            bitmap.SetPixel(w, h, Color.Transparent);
+                            bitmap.SetPixel(x, y, Color.Transparent);
                         }
                     }
                 }

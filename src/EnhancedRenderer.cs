@@ -54,13 +54,13 @@ namespace Rensato.Caldavio.Ui.Controls
         {
             // Item-local coordinates, inset 2 pixels on the left and 1 on the right. Unselected or
             // disabled items are not painted, so the strip background shows through.
-            Rectangle r = new Rectangle(2, 0, e.Item.Bounds.Width - 3, e.Item.Bounds.Height);
+            Rectangle itemArea = new Rectangle(2, 0, e.Item.Bounds.Width - 3, e.Item.Bounds.Height);
 
             if (e.Item.Selected == true && e.Item.Enabled == true)
             {
                 using (SolidBrush sb = new SolidBrush(selectionColor))
                 {
-                    e.Graphics.FillRectangle(sb, r);
+                    e.Graphics.FillRectangle(sb, itemArea);
                 }
             }
         }

@@ -267,10 +267,10 @@ namespace Rensato.Caldavio.Ui.Controls
                         // These rectangles are painted in the back colour over the front square,
                         // where the two squares overlap, so the glyph looks like one window behind
                         // another.
-                        using (Pen b = new Pen(BackColor)) // for making erase effect(colloides with border)
+                        using (Pen erasePen = new Pen(BackColor)) // for making erase effect(colloides with border)
                         {
-                            e.Graphics.DrawRectangle(b, 15, 14, 2, 2);
-                            e.Graphics.DrawRectangle(b, 16, 14, 2, 2);
+                            e.Graphics.DrawRectangle(erasePen, 15, 14, 2, 2);
+                            e.Graphics.DrawRectangle(erasePen, 16, 14, 2, 2);
                         }
                     }
                     break;
@@ -307,10 +307,10 @@ namespace Rensato.Caldavio.Ui.Controls
                 case ButtonStyle.Text:
                     if (!string.IsNullOrEmpty(text))
                     {
-                        int b = ShowBorder ? 1 : 0;
+                        int borderOffset = ShowBorder ? 1 : 0;
                         // The left edge is shifted by one pixel when a border is shown, so the
                         // text does not overlap the border.
-                        Rectangle rect = new Rectangle(b + TextPadding.Left, TextPadding.Top, Width - (b + TextPadding.Horizontal), Height - TextPadding.Vertical);
+                        Rectangle rect = new Rectangle(borderOffset + TextPadding.Left, TextPadding.Top, Width - (borderOffset + TextPadding.Horizontal), Height - TextPadding.Vertical);
 
                         TextRenderer.DrawText(e.Graphics, text, Font, rect, CurrentContentsColor, DrawingHelper.GetTextFormatFlags(TextAlignment) | TextFormatFlags.EndEllipsis);
                     }
@@ -389,12 +389,12 @@ namespace Rensato.Caldavio.Ui.Controls
                             {
                                 using (Brush b = new SolidBrush(color))
                                 {
-                                    int v = ShowBorder ? 1 : 0;
+                                    int borderOffset = ShowBorder ? 1 : 0;
                                     // With the image on top, the text starts just below the image
                                     // (y + image height). With the image at the bottom, the text
                                     // starts above it, at y minus the text height minus the top
                                     // padding.
-                                    Rectangle rect = new Rectangle(v + TextPadding.Left, y + power * (imageLocation == ImageLocation.Top ? monoImage.Height : textSize.Height + imagePadding.Top), Width - (v + TextPadding.Right), textSize.Height + 1);
+                                    Rectangle rect = new Rectangle(borderOffset + TextPadding.Left, y + power * (imageLocation == ImageLocation.Top ? monoImage.Height : textSize.Height + imagePadding.Top), Width - (borderOffset + TextPadding.Right), textSize.Height + 1);
 
                                     TextRenderer.DrawText(e.Graphics, text, Font, rect, CurrentContentsColor, DrawingHelper.GetTextFormatFlags(TextAlignment) | TextFormatFlags.EndEllipsis);
                                 }
@@ -419,15 +419,15 @@ namespace Rensato.Caldavio.Ui.Controls
                             {
                                 using (Brush b = new SolidBrush(color))
                                 {
-                                    int v = ShowBorder ? 1 : 0;
+                                    int borderOffset = ShowBorder ? 1 : 0;
                                     if (imageLocation == ImageLocation.Left)
                                     {
-                                        Rectangle rect = new Rectangle(v + imagePadding.Left + monoImage.Width + TextPadding.Left, 0, Width - (v + TextPadding.Right + imagePadding.Left + monoImage.Width), Height);
+                                        Rectangle rect = new Rectangle(borderOffset + imagePadding.Left + monoImage.Width + TextPadding.Left, 0, Width - (borderOffset + TextPadding.Right + imagePadding.Left + monoImage.Width), Height);
                                         TextRenderer.DrawText(e.Graphics, text, Font, rect, CurrentContentsColor, DrawingHelper.GetTextFormatFlags(TextAlignment) | TextFormatFlags.EndEllipsis);
                                     }
                                     else
                                     {
-                                        Rectangle rect = new Rectangle(v + TextPadding.Left, 0, Width - (v + TextPadding.Right + imagePadding.Right + monoImage.Width), Height);
+                                        Rectangle rect = new Rectangle(borderOffset + TextPadding.Left, 0, Width - (borderOffset + TextPadding.Right + imagePadding.Right + monoImage.Width), Height);
                                         TextRenderer.DrawText(e.Graphics, text, Font, rect, CurrentContentsColor, DrawingHelper.GetTextFormatFlags(TextAlignment) | TextFormatFlags.EndEllipsis);
                                     }
                                 }

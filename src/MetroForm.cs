@@ -10,7 +10,7 @@ namespace Rensato.Caldavio.Ui.Controls {
         /// <summary>
         /// ダイアログの境界の太さ
         /// </summary>
-        private readonly int grapThickness = 3;
+        private readonly int grabThickness = 3;
 
         private readonly int controlButtonWidth = 34;
 
@@ -650,30 +650,30 @@ namespace Rensato.Caldavio.Ui.Controls {
                 } else if(this.WindowState == FormWindowState.Normal) {
                     //	ウィンドウの種類がサイズ変更可能であるか、または移動のみ可能かによって処理を変える
                     if(this.formStyle.Equals(FormStyle.Sizable) || this.formStyle.Equals(FormStyle.Dockable)) {
-                        // The grab band is grapThickness pixels wide (3) inside the client
+                        // The grab band is grabThickness pixels wide (3) inside the client
                         // rectangle. With a 300x200 client, x >= 297 counts as the right edge.
-                        if(e.X < this.grapThickness && e.Y < this.grapThickness) {
+                        if(e.X < this.grabThickness && e.Y < this.grabThickness) {
                             this.windowMoveMode = 1;
                             this.Cursor = Cursors.SizeNWSE;
-                        } else if(e.X < this.grapThickness && e.Y >= this.ClientRectangle.Height - this.grapThickness) {
+                        } else if(e.X < this.grabThickness && e.Y >= this.ClientRectangle.Height - this.grabThickness) {
                             this.windowMoveMode = 2;
                             this.Cursor = Cursors.SizeNESW;
-                        } else if(e.X >= this.ClientRectangle.Width - this.grapThickness && e.Y >= this.ClientRectangle.Height - this.grapThickness) {
+                        } else if(e.X >= this.ClientRectangle.Width - this.grabThickness && e.Y >= this.ClientRectangle.Height - this.grabThickness) {
                             this.windowMoveMode = 3;
                             this.Cursor = Cursors.SizeNWSE;
-                        } else if(e.X >= this.ClientRectangle.Width - this.grapThickness && e.Y < this.grapThickness) {
+                        } else if(e.X >= this.ClientRectangle.Width - this.grabThickness && e.Y < this.grabThickness) {
                             this.windowMoveMode = 4;
                             this.Cursor = Cursors.SizeNESW;
-                        } else if(e.X < this.grapThickness) {
+                        } else if(e.X < this.grabThickness) {
                             this.windowMoveMode = 5;
                             this.Cursor = Cursors.SizeWE;
-                        } else if(e.Y >= this.ClientRectangle.Height - this.grapThickness) {
+                        } else if(e.Y >= this.ClientRectangle.Height - this.grabThickness) {
                             this.windowMoveMode = 6;
                             this.Cursor = Cursors.SizeNS;
-                        } else if(e.X >= this.ClientRectangle.Width - this.grapThickness) {
+                        } else if(e.X >= this.ClientRectangle.Width - this.grabThickness) {
                             this.windowMoveMode = 7;
                             this.Cursor = Cursors.SizeWE;
-                        } else if(e.Y < this.grapThickness) {
+                        } else if(e.Y < this.grabThickness) {
                             this.windowMoveMode = 8;
                             this.Cursor = Cursors.SizeNS;
                         } else {
@@ -708,9 +708,9 @@ namespace Rensato.Caldavio.Ui.Controls {
             if(this.borderThickness > 0) {
                 penLocation = this.borderThickness / 2;
             }
-            Rectangle rc = new Rectangle(penLocation, penLocation, this.ClientRectangle.Width - this.borderThickness, this.ClientRectangle.Height - this.borderThickness);
+            Rectangle borderRect = new Rectangle(penLocation, penLocation, this.ClientRectangle.Width - this.borderThickness, this.ClientRectangle.Height - this.borderThickness);
             using (Pen pen = new Pen(BorderColor, this.borderThickness))
-                e.Graphics.DrawRectangle(pen, rc);
+                e.Graphics.DrawRectangle(pen, borderRect);
 
             // A 2-pixel line across the top, drawn at y = 1, covers rows 0 to 1 above the header,
             // which starts at y = 2.
@@ -778,25 +778,25 @@ namespace Rensato.Caldavio.Ui.Controls {
         }
         
 		/// <summary>
-		/// The body starts directly under the header and stops grapThickness above the bottom,
+		/// The body starts directly under the header and stops grabThickness above the bottom,
 		/// leaving room for the resize band.
 		/// </summary>
 		private void AdjustBodyHeight() {
             this.Body.Top = this.pnlHeader.Top + this.pnlHeader.Height;
-            this.Body.Height = this.Height - this.Body.Top - grapThickness;
+            this.Body.Height = this.Height - this.Body.Top - grabThickness;
         }
 
         /// <summary>
-        /// Side insets use the larger of the border thickness and grapThickness, so the body never
+        /// Side insets use the larger of the border thickness and grabThickness, so the body never
         /// covers the edge grab band.
         /// </summary>
         private void AdjustBody() {
             this.Body.Location = new Point(
-                this.borderThickness > this.grapThickness ? this.borderThickness : this.grapThickness,
+                this.borderThickness > this.grabThickness ? this.borderThickness : this.grabThickness,
                 this.pnlHeader.Top + this.pnlHeader.Height);
             this.Body.Size = new Size(
-                this.Width - (this.borderThickness > this.grapThickness ? this.borderThickness : this.grapThickness) * 2,
-                this.Height - this.Body.Top - this.grapThickness);
+                this.Width - (this.borderThickness > this.grabThickness ? this.borderThickness : this.grabThickness) * 2,
+                this.Height - this.Body.Top - this.grabThickness);
         }
 
         /// <summary>

@@ -217,7 +217,7 @@ namespace Rensato.Caldavio.Ui.Controls
 			base.OnPaintBackground(pevent);
 			// Pen width and padding scale with the control width, so the ring keeps its
 			// proportions at any size.
-			using (var p = new Pen(this.ContentsColorSet.Normal, this.Width / 5f))
+			using (var ringPen = new Pen(this.ContentsColorSet.Normal, this.Width / 5f))
 			{
 				var padding = (int) Math.Ceiling(this.Width / 10f);
 				pevent.Graphics.SmoothingMode = SmoothingMode.HighQuality;
@@ -230,7 +230,7 @@ namespace Rensato.Caldavio.Ui.Controls
 					// The arc never shrinks below 30 degrees, so zero progress still shows a
 					// visible arc, and it grows to 330 degrees at full.
 					var dynamicSweepAngle = 30f + 300f * progressPercentage;
-					pevent.Graphics.DrawArc(p, padding, padding, this.Width - 2 * padding - 1, this.Height - 2 * padding - 1, this.angle, dynamicSweepAngle);
+					pevent.Graphics.DrawArc(ringPen, padding, padding, this.Width - 2 * padding - 1, this.Height - 2 * padding - 1, this.angle, dynamicSweepAngle);
 				}
 				else
 				{
@@ -248,14 +248,14 @@ namespace Rensato.Caldavio.Ui.Controls
 							fadeOut = 0;
 						}
 
-						var shadedColor = Color.FromArgb(fadeOut, p.Color);
-						using (var p2 = new Pen(shadedColor, p.Width))
+						var shadedColor = Color.FromArgb(fadeOut, ringPen.Color);
+						using (var segmentPen = new Pen(shadedColor, ringPen.Width))
 						{
 							// Each 15 degree segment trails further behind the head, so the tail
 							// fades out behind the moving angle.
 							var startAngle = this.angle - (i - 30);
 							var sweepAngle = -15f;
-							pevent.Graphics.DrawArc(p2, padding, padding, this.Width - 2 * padding - 1, this.Height - 2 * padding - 1, startAngle, sweepAngle);
+							pevent.Graphics.DrawArc(segmentPen, padding, padding, this.Width - 2 * padding - 1, this.Height - 2 * padding - 1, startAngle, sweepAngle);
 						}
 					}
 				}

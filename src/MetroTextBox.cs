@@ -13,8 +13,6 @@ namespace Rensato.Caldavio.Ui.Controls
 	{
 		private PromptedTextBox baseTextBox;
 
-		private EventHandler acceptsTabChanged;
-
 		public MetroTextBox()
 			: base(false)
 		{
@@ -29,35 +27,7 @@ namespace Rensato.Caldavio.Ui.Controls
 			AddEventHandler();
 		}
 
-		public event EventHandler AcceptsTabChanged
-		{
-			add
-			{
-				// Compare-and-swap loop: if another thread replaces the delegate between the read
-				// and the exchange, it retries so no subscription is lost.
-				EventHandler oldHandler = acceptsTabChanged;
-				EventHandler assumedOldHandler;
-				do
-				{
-					assumedOldHandler = oldHandler;
-					EventHandler newHandler = (EventHandler) Delegate.Combine(assumedOldHandler, value);
-					oldHandler = System.Threading.Interlocked.
-					             CompareExchange(ref acceptsTabChanged, newHandler, assumedOldHandler);
-				} while (oldHandler != assumedOldHandler);
-			}
-			remove
-			{
-				EventHandler oldHandler = acceptsTabChanged;
-				EventHandler assumedOldHandler;
-				do
-				{
-					assumedOldHandler = oldHandler;
-					EventHandler newHandler = (EventHandler) Delegate.Remove(assumedOldHandler, value);
-					oldHandler = System.Threading.Interlocked.
-					             CompareExchange(ref acceptsTabChanged, newHandler, assumedOldHandler);
-				} while (oldHandler != assumedOldHandler);
-			}
-		}
+		public event EventHandler AcceptsTabChanged;
 
 		[Category("Additional Appearance")]
 		public string EmptyText
@@ -350,8 +320,8 @@ namespace Rensato.Caldavio.Ui.Controls
 		/// </summary>
 		private void OnBaseTextBoxAcceptsTabChanged(object sender, EventArgs e)
 		{
-			if (acceptsTabChanged != null)
-				acceptsTabChanged(this, e);
+			if (AcceptsTabChanged != null)
+				AcceptsTabChanged(this, e);
 		}
 
 		/// <summary>

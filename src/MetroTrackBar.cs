@@ -25,69 +25,14 @@ namespace Rensato.Caldavio.Ui.Controls
 		private int mouseWheelBarPartitions = 10;
 		private Color trackColor = SystemColors.Control;
 
-		private EventHandler valueChanged;
-		private ScrollEventHandler scroll;
-
 		public MetroTrackBar()
 			: base(false)
 		{
 		}
 
-		public event EventHandler ValueChanged
-		{
-			add
-			{
-				EventHandler oldHandler = valueChanged;
-				EventHandler assumedOldHandler;
-				do
-				{
-					assumedOldHandler = oldHandler;
-					EventHandler newHandler = (EventHandler) Delegate.Combine(assumedOldHandler, value);
-					oldHandler = System.Threading.Interlocked.
-					             CompareExchange(ref valueChanged, newHandler, assumedOldHandler);
-				} while (oldHandler != assumedOldHandler);
-			}
-			remove
-			{
-				EventHandler oldHandler = valueChanged;
-				EventHandler assumedOldHandler;
-				do
-				{
-					assumedOldHandler = oldHandler;
-					EventHandler newHandler = (EventHandler) Delegate.Remove(assumedOldHandler, value);
-					oldHandler = System.Threading.Interlocked.
-					             CompareExchange(ref valueChanged, newHandler, assumedOldHandler);
-				} while (oldHandler != assumedOldHandler);
-			}
-		}
+		public event EventHandler ValueChanged;
 
-		public event ScrollEventHandler Scroll
-		{
-			add
-			{
-				ScrollEventHandler oldHandler = scroll;
-				ScrollEventHandler assumedOldHandler;
-				do
-				{
-					assumedOldHandler = oldHandler;
-					ScrollEventHandler newHandler = (ScrollEventHandler) Delegate.Combine(assumedOldHandler, value);
-					oldHandler = System.Threading.Interlocked.
-					             CompareExchange(ref scroll, newHandler, assumedOldHandler);
-				} while (oldHandler != assumedOldHandler);
-			}
-			remove
-			{
-				ScrollEventHandler oldHandler = scroll;
-				ScrollEventHandler assumedOldHandler;
-				do
-				{
-					assumedOldHandler = oldHandler;
-					ScrollEventHandler newHandler = (ScrollEventHandler) Delegate.Remove(assumedOldHandler, value);
-					oldHandler = System.Threading.Interlocked.
-					             CompareExchange(ref scroll, newHandler, assumedOldHandler);
-				} while (oldHandler != assumedOldHandler);
-			}
-		}
+		public event ScrollEventHandler Scroll;
 
 		[Category("Additional Appearance")]
 		[DefaultValue(typeof(Color), "Control")]
@@ -113,14 +58,14 @@ namespace Rensato.Caldavio.Ui.Controls
 			{
 				// Clamps to the range. For example, with a range of 0..100, setting 150 gives 100.
 				// ValueChanged and a repaint happen only when the stored value actually changes.
-				int value1 = value;
+				int clampedValue = value;
 				if (value < minimumValue)
-					value1 = minimumValue;
+					clampedValue = minimumValue;
 				else if (value > maximumValue)
-					value1 = maximumValue;
-				if (trackerValue != value1)
+					clampedValue = maximumValue;
+				if (trackerValue != clampedValue)
 				{
-					trackerValue = value1;
+					trackerValue = clampedValue;
 					OnValueChanged();
 					Invalidate();
 				}
@@ -351,14 +296,14 @@ namespace Rensato.Caldavio.Ui.Controls
 
 		private void OnValueChanged()
 		{
-			if (valueChanged != null)
-				valueChanged(this, EventArgs.Empty);
+			if (ValueChanged != null)
+				ValueChanged(this, EventArgs.Empty);
 		}
 
 		private void OnScroll(ScrollEventType scrollType, int newValue)
 		{
-			if (scroll != null)
-				scroll(this, new ScrollEventArgs(scrollType, newValue));
+			if (Scroll != null)
+				Scroll(this, new ScrollEventArgs(scrollType, newValue));
 		}
 	}
 }
