@@ -13,8 +13,6 @@ namespace Rensato.Caldavio.Ui.Controls
         private Color pressed;
         private Color disabled;
         private Color selected;
-        private EventHandler colorChanged;
-        private EventHandler allColorChanged;
 
         public ColorSet()
         {
@@ -59,17 +57,9 @@ namespace Rensato.Caldavio.Ui.Controls
             FireColorChangedEvent();
         }
 
-        public event EventHandler ColorChanged
-        {
-            add { colorChanged = (EventHandler)Delegate.Combine(colorChanged, value); }
-            remove { colorChanged = (EventHandler)Delegate.Remove(colorChanged, value); }
-        }
+        public event EventHandler ColorChanged;
 
-        public event EventHandler AllColorChanged
-        {
-            add { allColorChanged = (EventHandler)Delegate.Combine(allColorChanged, value); }
-            remove { allColorChanged = (EventHandler)Delegate.Remove(allColorChanged, value); }
-        }
+        public event EventHandler AllColorChanged;
 
         public Color Normal
         {
@@ -144,14 +134,14 @@ namespace Rensato.Caldavio.Ui.Controls
         /// </summary>
         public void FireUpdateColor()
         {
-            if(allColorChanged != null)
-                allColorChanged(this, new EventArgs());
+            if(AllColorChanged != null)
+                AllColorChanged(this, new EventArgs());
         }
 
         private void FireColorChangedEvent()
         {
-            if (colorChanged != null)
-                colorChanged(this, new EventArgs());
+            if (ColorChanged != null)
+                ColorChanged(this, new EventArgs());
         }
     }
 }
