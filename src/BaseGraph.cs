@@ -315,7 +315,6 @@ namespace Rensato.Caldavio.Ui.Controls
                     }
                 }
                 this.xAxisLabels.Clear();
-                this.xAxisLabels = null;
                 // Replaces the list instance, so a reference to XAxisLabels taken earlier no
                 // longer points at the live list.
                 this.xAxisLabels = labels;
@@ -346,10 +345,10 @@ namespace Rensato.Caldavio.Ui.Controls
                          titleFont, new Rectangle(5, 0, this.ClientRectangle.Width, adjustHeight), this.ForeColor,
                          TextFormatFlags.VerticalCenter);
             }
-            float vGraphWidth = this.Width - this.InnerPadding.Horizontal;
-            float vGraphHeight = this.Height - this.InnerPadding.Vertical - adjustHeight;
+            float graphWidth = this.Width - this.InnerPadding.Horizontal;
+            float graphHeight = this.Height - this.InnerPadding.Vertical - adjustHeight;
             // The plot height is split into five bands; gridlines and Y labels use the same step.
-            float incrementVertical = vGraphHeight / 5;
+            float incrementVertical = graphHeight / 5;
 
             if (this.SeriesCollection.Count > 0)
             {
@@ -362,18 +361,18 @@ namespace Rensato.Caldavio.Ui.Controls
             //Y Axis
             e.Graphics.DrawLine(Pens.DimGray,
                 new PointF(this.InnerPadding.Left, this.InnerPadding.Top - 3 + adjustHeight),
-                new PointF(this.InnerPadding.Left, this.InnerPadding.Top + adjustHeight + vGraphHeight));
+                new PointF(this.InnerPadding.Left, this.InnerPadding.Top + adjustHeight + graphHeight));
             //X Axis
             e.Graphics.DrawLine(Pens.DimGray,
-                new PointF(this.InnerPadding.Left, this.InnerPadding.Top + adjustHeight + vGraphHeight),
-                new PointF(this.InnerPadding.Left + vGraphWidth + 3, this.InnerPadding.Top + adjustHeight + vGraphHeight));
+                new PointF(this.InnerPadding.Left, this.InnerPadding.Top + adjustHeight + graphHeight),
+                new PointF(this.InnerPadding.Left + graphWidth + 3, this.InnerPadding.Top + adjustHeight + graphHeight));
 
             if (showXAxisTitle)
             {
                 using (Font axisTitleFont = new Font(this.Font.FontFamily, 10))
                     TextRenderer.DrawText(e.Graphics, this.xAxisTitle,
                         axisTitleFont,
-                        new Point(this.InnerPadding.Left + Convert.ToInt32(vGraphWidth) - 3, this.InnerPadding.Top + Convert.ToInt32(vGraphHeight) + 5 + adjustHeight),
+                        new Point(this.InnerPadding.Left + Convert.ToInt32(graphWidth) - 3, this.InnerPadding.Top + Convert.ToInt32(graphHeight) + 5 + adjustHeight),
                         this.ForeColor);
             }
 
@@ -392,13 +391,12 @@ namespace Rensato.Caldavio.Ui.Controls
                     //Y- Axis Major Line
                     e.Graphics.DrawLine(Pens.Gainsboro,
                         new PointF(this.InnerPadding.Left, this.InnerPadding.Top + adjustHeight + (incrementVertical * i)),
-                        new PointF(this.InnerPadding.Left + vGraphWidth + 3, this.InnerPadding.Top + adjustHeight + (incrementVertical * i)));
+                        new PointF(this.InnerPadding.Left + graphWidth + 3, this.InnerPadding.Top + adjustHeight + (incrementVertical * i)));
                 }
             }
             if (this.SeriesCollection.Count > 0)
             {
-                int highestItem = 0;
-                int highestItemCount = this.GetHighestItemCount();
+                int labelIndex = 0;
                 double highestValue = this.GetHighestValue();
                 if (this.ShowYAxisLabel)
                 {
@@ -406,11 +404,11 @@ namespace Rensato.Caldavio.Ui.Controls
                     // example, a maximum of 250 gives steps of 50 and labels 50 to 250. A maximum
                     // of 1 gives 0, so every label reads 0.
                     int yLabel = Convert.ToInt32(highestValue) / 5;
-                    highestItem = 1;
-                    for (; highestItem < 6; highestItem++)
+                    labelIndex = 1;
+                    for (; labelIndex < 6; labelIndex++)
                     {
-                        TextRenderer.DrawText(e.Graphics, (yLabel * highestItem).ToString("#,##0") + yAxisUnit, this.Font,
-                                              new Point(10, Convert.ToInt32(this.InnerPadding.Top + adjustHeight + vGraphHeight - (incrementVertical * highestItem) - (this.Font.Height / 2))),
+                        TextRenderer.DrawText(e.Graphics, (yLabel * labelIndex).ToString("#,##0") + yAxisUnit, this.Font,
+                                              new Point(10, Convert.ToInt32(this.InnerPadding.Top + adjustHeight + graphHeight - (incrementVertical * labelIndex) - (this.Font.Height / 2))),
                                               this.ForeColor);
                     }
                 }
@@ -420,12 +418,12 @@ namespace Rensato.Caldavio.Ui.Controls
                     // The legend row is as tall as the bottom padding, and its top edge sits half
                     // that height above the bottom of the control.
                     Size legendSize = new Size(0, this.innerPadding.Bottom);
-                    int legendLoc = 0;
-                    foreach (Series series in this.SeriesCollection) { legendLoc += DrawingHelper.MeasureString(series.Title, this.Font).Width; }
+                    int titleWidthTotal = 0;
+                    foreach (Series series in this.SeriesCollection) { titleWidthTotal += DrawingHelper.MeasureString(series.Title, this.Font).Width; }
                     // Total width is the sum of the text widths plus, for each series, a swatch, a
                     // 3-pixel gap and LegendGap, plus one trailing LegendGap; the row is centred
                     // on the control using this width.
-                    legendSize.Width = legendLoc + ((this.LegendSize + 3 + this.LegendGap) * this.SeriesCollection.Count) + this.LegendGap;
+                    legendSize.Width = titleWidthTotal + ((this.LegendSize + 3 + this.LegendGap) * this.SeriesCollection.Count) + this.LegendGap;
                     Point legendLocation = new Point((this.Width / 2) - (legendSize.Width / 2), this.Height - (legendSize.Height / 2));
                     foreach (Series series in this.SeriesCollection)
                     {
@@ -457,7 +455,7 @@ namespace Rensato.Caldavio.Ui.Controls
                 {
                     foreach (double item in set.Items)
                     {
-                        if (item > highestValue) { highestValue = item; };
+                        if (item > highestValue) { highestValue = item; }
                     }
                 }
                 highestValue = Math.Floor(highestValue);
@@ -483,7 +481,7 @@ namespace Rensato.Caldavio.Ui.Controls
                 int highestItemCount = 0;
                 foreach (Series set in this.seriesCollection)
                 {
-                    if (set.Items.Count > highestItemCount) { highestItemCount = set.Items.Count; };
+                    if (set.Items.Count > highestItemCount) { highestItemCount = set.Items.Count; }
                 }
                 return highestItemCount;
             }

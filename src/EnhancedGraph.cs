@@ -51,23 +51,23 @@ namespace Rensato.Caldavio.Ui.Controls
             // would draw in the same place.
             if (!this.ShowValueLabel)
             {
-                float vGraphWidth = this.Width - this.InnerPadding.Horizontal;
+                float graphWidth = this.Width - this.InnerPadding.Horizontal;
                 // Always subtracts TitleHeight to match the drawing code, even when the title is
                 // hidden.
-                float vGraphHeight = this.Height - this.InnerPadding.Vertical - this.TitleHeight;
+                float graphHeight = this.Height - this.InnerPadding.Vertical - this.TitleHeight;
                 //Get the graph rect
                 Rectangle graphRect = new Rectangle(this.InnerPadding.Left, this.InnerPadding.Top + this.TitleHeight
-                    , (int)vGraphWidth, (int)vGraphHeight);
+                    , (int)graphWidth, (int)graphHeight);
                 //Calculate the index
                 if (graphRect.Contains(e.Location) && this.SeriesCollection.Count > 0)
                 {
                     int itemCount = this.GetHighestItemCount();
-                    float increment = vGraphWidth;
+                    float increment = graphWidth;
                     switch (this.type)
                     {
-                        case GraphType.Bar: increment = vGraphWidth / itemCount; break;
+                        case GraphType.Bar: increment = graphWidth / itemCount; break;
                         // The line chart spaces its points over itemCount - 1 gaps, as it draws them.
-                        case GraphType.Line: increment = itemCount > 1 ? vGraphWidth / (itemCount - 1) : vGraphWidth; break;
+                        case GraphType.Line: increment = itemCount > 1 ? graphWidth / (itemCount - 1) : graphWidth; break;
                     }
                     // For example, a bar plot 400 pixels wide with 4 items gives steps of 100, so a
                     // mouse 250 pixels into the plot gives index 2. Line points sit on the step
@@ -119,16 +119,16 @@ namespace Rensato.Caldavio.Ui.Controls
         /// </summary>
         private void DrawLineGraph(Graphics graphics)
         {
-            float vGraphWidth = this.Width - this.InnerPadding.Horizontal;
-            float vGraphHeight = this.Height - this.InnerPadding.Vertical - this.TitleHeight;
+            float graphWidth = this.Width - this.InnerPadding.Horizontal;
+            float graphHeight = this.Height - this.InnerPadding.Vertical - this.TitleHeight;
 
-            if (vGraphWidth > 0 && vGraphHeight > 0 && this.SeriesCollection.Count > 0)
+            if (graphWidth > 0 && graphHeight > 0 && this.SeriesCollection.Count > 0)
             {
                 int itemCount = this.GetHighestItemCount();
                 double highestValue = this.GetHighestValue();
                 // itemCount - 1 gaps between points; for example, 5 items over 400 pixels gives
                 // 100 pixels between points. A single item still divides by 1.
-                float increment = vGraphWidth / (itemCount > 1 ? (itemCount - 1) : 1);
+                float increment = graphWidth / (itemCount > 1 ? (itemCount - 1) : 1);
                 graphics.CompositingQuality = CompositingQuality.HighQuality;
                 graphics.SmoothingMode = SmoothingMode.AntiAlias;
 
@@ -143,8 +143,8 @@ namespace Rensato.Caldavio.Ui.Controls
                             this.InnerPadding.Left + (increment * i), 0);
                         //Tick Mark
                         graphics.DrawLine(Pens.DimGray,
-                            new PointF(tickLoc.X, this.InnerPadding.Top + this.TitleHeight + vGraphHeight),
-                            new PointF(tickLoc.X, this.InnerPadding.Top + this.TitleHeight + vGraphHeight + 5)
+                            new PointF(tickLoc.X, this.InnerPadding.Top + this.TitleHeight + graphHeight),
+                            new PointF(tickLoc.X, this.InnerPadding.Top + this.TitleHeight + graphHeight + 5)
                         );
                     }
                 }
@@ -156,7 +156,7 @@ namespace Rensato.Caldavio.Ui.Controls
                         //tick text
                         Rectangle tickTextLoc = new Rectangle(
                             this.InnerPadding.Left + (int)(increment * (i - 0.5f)),
-                            this.InnerPadding.Top + this.TitleHeight + (int)vGraphHeight + 5, (int)increment, 20);
+                            this.InnerPadding.Top + this.TitleHeight + (int)graphHeight + 5, (int)increment, 20);
                         //tick text
                         TextRenderer.DrawText(graphics, this.XAxisLabels[i], this.Font, tickTextLoc, this.ForeColor);
                     }
@@ -173,15 +173,15 @@ namespace Rensato.Caldavio.Ui.Controls
                             //location of each item calculated with the ratio between the value and its height
                             PointF itemLoc = new PointF(
                                 this.InnerPadding.Left + (increment * i),
-                                this.InnerPadding.Top + this.TitleHeight + (float)(vGraphHeight - ((item / highestValue) * vGraphHeight)));
+                                this.InnerPadding.Top + this.TitleHeight + (float)(graphHeight - ((item / highestValue) * graphHeight)));
                             points[i++] = itemLoc;
                         }
                         if (series.FillArea)
                         {
                             //Fill
                             PointF[] fillingPoints = new PointF[series.Items.Count + 2];
-                            fillingPoints[0] = new PointF(this.InnerPadding.Left + 1, this.InnerPadding.Top + this.TitleHeight + vGraphHeight - 1);
-                            fillingPoints[series.Items.Count + 1] = new PointF(points[series.Items.Count - 1].X, this.InnerPadding.Top + this.TitleHeight + vGraphHeight - 1);
+                            fillingPoints[0] = new PointF(this.InnerPadding.Left + 1, this.InnerPadding.Top + this.TitleHeight + graphHeight - 1);
+                            fillingPoints[series.Items.Count + 1] = new PointF(points[series.Items.Count - 1].X, this.InnerPadding.Top + this.TitleHeight + graphHeight - 1);
                             i = 1;
                             foreach (PointF p in points) { fillingPoints[i++] = p; }
                             // Half transparent, so overlapping filled series and the gridlines
@@ -220,9 +220,9 @@ namespace Rensato.Caldavio.Ui.Controls
                             //Draw highlighting
                             if (this.HighlightValue)
                             {
-                                int pSize = 2;
+                                int pointRadius = 2;
                                 using (SolidBrush pointBrush = new SolidBrush(series.Color))
-                                { graphics.FillEllipse(pointBrush, p.X - pSize, p.Y - pSize, pSize * 2, pSize * 2); }
+                                { graphics.FillEllipse(pointBrush, p.X - pointRadius, p.Y - pointRadius, pointRadius * 2, pointRadius * 2); }
                             }
                             //Draw Value
                             if (this.ShowValueLabel)
@@ -240,7 +240,7 @@ namespace Rensato.Caldavio.Ui.Controls
                 {
                     //Stack overlapping labels
                     IOrderedEnumerable<Rectangle> orderedRects = valueLabels.Keys.ToList().OrderBy(item => item.Y);
-                    int LastValueY = 0;
+                    int lastValueY = 0;
                     using (Font popUpFont = new Font(this.Font.FontFamily, 9))
                     {
                         foreach (Rectangle rect in orderedRects)
@@ -249,9 +249,9 @@ namespace Rensato.Caldavio.Ui.Controls
                             Rectangle labelRect = rect;
                             // Sorted by top edge, each popup is pushed below the bottom of the one
                             // drawn before it, so stacked labels do not overlap.
-                            if (LastValueY > labelRect.Y) { labelRect.Offset(0, (LastValueY - labelRect.Y) + 0); }
+                            if (lastValueY > labelRect.Y) { labelRect.Offset(0, lastValueY - labelRect.Y); }
                             TextRenderer.DrawText(graphics, popUpValue, popUpFont, labelRect, Color.Black, TextFormatFlags.Bottom);
-                            LastValueY = labelRect.Bottom;
+                            lastValueY = labelRect.Bottom;
                         }
                     }
                 }
@@ -273,17 +273,17 @@ namespace Rensato.Caldavio.Ui.Controls
         /// </summary>
         private void DrawBarGraph(Graphics graphics)
         {
-            float vGraphWidth = this.Width - this.InnerPadding.Horizontal;
-            float vGraphHeight = this.Height - this.InnerPadding.Vertical - this.TitleHeight;
-            int j = 0;
-            if (vGraphWidth > 0 && vGraphHeight > 0 && this.SeriesCollection.Count > 0)
+            float graphWidth = this.Width - this.InnerPadding.Horizontal;
+            float graphHeight = this.Height - this.InnerPadding.Vertical - this.TitleHeight;
+            int seriesIndex = 0;
+            if (graphWidth > 0 && graphHeight > 0 && this.SeriesCollection.Count > 0)
             {
                 graphics.CompositingQuality = CompositingQuality.HighQuality;
                 graphics.SmoothingMode = SmoothingMode.AntiAlias;
 
                 int itemCount = this.GetHighestItemCount();
                 double highestValue = this.GetHighestValue();
-                float increment = vGraphWidth / itemCount;
+                float increment = graphWidth / itemCount;
                 // For example, a 100-pixel slot with 3 series gives 20-pixel bars. The width is
                 // never below 1 pixel.
                 float barWidth = ((increment / (this.SeriesCollection.Count + 2)) < 1) ? 1 : (increment / (this.SeriesCollection.Count + 2));
@@ -299,8 +299,8 @@ namespace Rensato.Caldavio.Ui.Controls
                             this.InnerPadding.Left + (increment * i), 0);
                         //Tick Mark
                         graphics.DrawLine(Pens.DimGray
-                            , new PointF(tickLoc.X, this.InnerPadding.Top + this.TitleHeight + vGraphHeight)
-                            , new PointF(tickLoc.X, this.InnerPadding.Top + this.TitleHeight + vGraphHeight + 5));
+                            , new PointF(tickLoc.X, this.InnerPadding.Top + this.TitleHeight + graphHeight)
+                            , new PointF(tickLoc.X, this.InnerPadding.Top + this.TitleHeight + graphHeight + 5));
                     }
                 }
 
@@ -309,7 +309,7 @@ namespace Rensato.Caldavio.Ui.Controls
                     for (int i = 0; i < itemCount; i++)
                     {
                         //tick text
-                        Rectangle tickTextLoc = new Rectangle(this.InnerPadding.Left + (int)(increment * i), this.InnerPadding.Top + this.TitleHeight + (int)vGraphHeight, (int)increment, 20);
+                        Rectangle tickTextLoc = new Rectangle(this.InnerPadding.Left + (int)(increment * i), this.InnerPadding.Top + this.TitleHeight + (int)graphHeight, (int)increment, 20);
                         //tick text
                         TextRenderer.DrawText(graphics, this.XAxisLabels[i], this.Font, tickTextLoc, this.ForeColor);
                     }
@@ -326,11 +326,11 @@ namespace Rensato.Caldavio.Ui.Controls
                         {
                             //location of each item calculated with the ratio between the value and its height
                             PointF itemLoc = new PointF(
-                                this.InnerPadding.Left + (increment * i) + ((barWidth * (j)) + barWidth),
-                                this.InnerPadding.Top + this.TitleHeight + (float)(vGraphHeight - ((item / highestValue) * vGraphHeight)));
+                                this.InnerPadding.Left + (increment * i) + ((barWidth * seriesIndex) + barWidth),
+                                this.InnerPadding.Top + this.TitleHeight + (float)(graphHeight - ((item / highestValue) * graphHeight)));
                             points[i] = itemLoc;
                             using (SolidBrush brush = new SolidBrush(series.Color))
-                            { graphics.FillRectangle(brush, new RectangleF(itemLoc.X, itemLoc.Y, barWidth - 1, (float)(item / highestValue) * vGraphHeight)); }
+                            { graphics.FillRectangle(brush, new RectangleF(itemLoc.X, itemLoc.Y, barWidth - 1, (float)(item / highestValue) * graphHeight)); }
                             //Prepare for drawing the value
                             if (this.mouseOverIndex.Equals(i))
                             {
@@ -353,9 +353,9 @@ namespace Rensato.Caldavio.Ui.Controls
                             }
                         }
                     }
-                    // j advances for empty series too, so each series keeps its own column even
+                    // seriesIndex advances for empty series too, so each series keeps its own column even
                     // when an earlier series has no items.
-                    j++;
+                    seriesIndex++;
                 }
                 if (!this.ShowValueLabel)
                 {

@@ -161,7 +161,6 @@ namespace Rensato.Caldavio.Ui.Controls {
 							// than the swatch.
 							e.Graphics.FillRectangle(brush, point.X, point.Y + (legendHeight - legendSize) / 2, legendSize, legendSize);
 						}
-						var size2 = series.Title.MeasureString(legendFont);
 						TextRenderer.DrawText(e.Graphics, series.Title, legendFont,
 											  new Rectangle(point.X + legendGap + legendSize, point.Y, legendWidth, legendHeight), ForeColor, TextFormatFlags.VerticalCenter);
 						point.Y += legendHeight;
@@ -179,55 +178,46 @@ namespace Rensato.Caldavio.Ui.Controls {
 					// The negative value shrinks the rectangle for the centre hole by a quarter of
 					// the radius on each side, which turns the pie into a ring.
 					var gapSlice = radius / -4;
-					var dicDataPoints = new List<KeyValuePair<string, Point>>();
+					var labelPoints = new List<KeyValuePair<string, Point>>();
 					if(rect.Width > 0) {
-						double seriesValue = 0;
+						double valueTotal = 0;
 						foreach(Series series in seriesCollection)
 							if(series.Items.Count > 0)
-								seriesValue += series.Items[0];
+								valueTotal += series.Items[0];
 
 						// All first values summing to zero would make every share a division by
 						// zero, so the chart stops here, after the legend has been drawn.
-						if(seriesValue == 0)
+						if(valueTotal == 0)
 							return;
 
 						double seriesOffset = 0;
 
-						float pieStartX = (rect.Left + rect.Right) / 2;
-						float pieStartY = (rect.Top + rect.Bottom) / 2;
+						float centerX = (rect.Left + rect.Right) / 2;
+						float centerY = (rect.Top + rect.Bottom) / 2;
 						foreach(Series series in seriesCollection) {
 							double value = 0;
 							if(series.Items.Count > 0)
-								value = series.Items[0] / seriesValue;
+								value = series.Items[0] / valueTotal;
 							if(value > 0) {
 								using(var brush = new SolidBrush(series.Color)) {
-									float a1 = (float)(seriesOffset * 360);
+									float startAngle = (float)(seriesOffset * 360);
 									// Angles are measured from the running share total. Example:
 									// shares 0.25 and 0.75 give 0–90° and 90–360°, both offset by
 									// 270 so the first slice starts at twelve o'clock.
-									float a2 = a1 + (float)(360 * value);
+									float endAngle = startAngle + (float)(360 * value);
 									// One extra degree overlaps the next slice, hiding
 									// anti-aliased seams between neighbours.
-									e.Graphics.FillPie(brush, rect, 270 + a1, a2 - a1 + 1);
-
-									var pathSlice = new Drawing2D.GraphicsPath();
-									pathSlice.AddPie(rect, 270 + a1, a2 - a1);
-
-									var pathHole = new Drawing2D.GraphicsPath();
-									var rectHole = new Rectangle(rect.Left - gapSlice, rect.Top - gapSlice, rect.Width + gapSlice * 2, rect.Height + gapSlice * 2);
-									pathHole.AddPie(rectHole, 270 + a1, a2 - a1);
-									pathSlice.Dispose();
-									pathHole.Dispose();
+									e.Graphics.FillPie(brush, rect, 270 + startAngle, endAngle - startAngle + 1);
 
 									// The label sits at the slice's mid angle on the outer radius,
 									// so labels follow the ring's edge.
-									var halfAngle = Math.PI * (a1 + 270f + value * 360d / 2d) / 180;
-									var aX = pieStartX + (float)(radius * Math.Cos(halfAngle));
-									var aY = pieStartY + (float)(radius * Math.Sin(halfAngle));
+									var midAngle = Math.PI * (startAngle + 270f + value * 360d / 2d) / 180;
+									var labelX = centerX + (float)(radius * Math.Cos(midAngle));
+									var labelY = centerY + (float)(radius * Math.Sin(midAngle));
 
 									// The "##.##" format prints at most two decimals and no
 									// leading zero, so 0.5 appears as ".5".
-									dicDataPoints.Add(new KeyValuePair<string, Point>(series.Items[0].ToString("##.##"), new Point((int)aX, (int)aY)));
+									labelPoints.Add(new KeyValuePair<string, Point>(series.Items[0].ToString("##.##"), new Point((int)labelX, (int)labelY)));
 								}
 							}
 							seriesOffset += value;
@@ -245,8 +235,8 @@ namespace Rensato.Caldavio.Ui.Controls {
 
 						// Labels are drawn last so neither the hole fill nor a later slice covers
 						// them.
-						if(dicDataPoints.Count > 0) {
-							foreach(var dataPoint in dicDataPoints) {
+						if(labelPoints.Count > 0) {
+							foreach(var dataPoint in labelPoints) {
 								TextRenderer.DrawText(e.Graphics, dataPoint.Key, Font, dataPoint.Value, Color.Black);
 							}
 						}

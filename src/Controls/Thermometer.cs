@@ -138,9 +138,9 @@ namespace Rensato.Caldavio.Ui.Controls.Controls
                 {
                     // Fraction of the tube height measured from the bottom: 0 at the bottom, 1 at
                     // the top.
-                    var y = (float) (scaleRect.Bottom - e.Location.Y) / scaleRect.Height;
+                    var heightRatio = (float) (scaleRect.Bottom - e.Location.Y) / scaleRect.Height;
                     // The clicked value is rounded to a whole number before clamping.
-                    Value = Convert.ToInt32((maximumValue - minimumValue) * y + minimumValue);
+                    Value = Convert.ToInt32((maximumValue - minimumValue) * heightRatio + minimumValue);
                 }
             }
         }
@@ -175,7 +175,7 @@ namespace Rensato.Caldavio.Ui.Controls.Controls
             var valueHeight = minPoint.Y - maxPoint.Y;
             // A zero-width range gives an empty bar instead of dividing by zero.
             var valueBarHeight = maximumValue - minimumValue != 0
-                ? (float) ((value - minimumValue) / (maximumValue - minimumValue)) * valueHeight
+                ? (value - minimumValue) / (maximumValue - minimumValue) * valueHeight
                 : 0;
             // The tube is extended downward into the bulb so outline and fill join it without a
             // gap.
