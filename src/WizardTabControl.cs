@@ -46,8 +46,8 @@ namespace Rensato.Caldavio.Ui.Controls
         {
             // TCM_ADJUSTRECT asks how much of the client area the tabs and border take up;
             // returning 1 without calling the base class lets the page fill the whole control.
-            const int tcm_adjustrect = 0x1328;
-            if (m.Msg == tcm_adjustrect)
+            const int TcmAdjustRect = 0x1328;
+            if (m.Msg == TcmAdjustRect)
             {
                 // In the designer the message still goes to the base class, so the tabs stay
                 // visible and pages can be picked while editing.
